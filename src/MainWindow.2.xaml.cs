@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.IO.Ports;
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -210,8 +211,8 @@ namespace CAN_Master
 
             var inputFormatStandard = msgFormatInputDict.Where(x => x.Key == rbStandardName).FirstOrDefault();
 
-            UInt32 currentMsgId = CANBUS_MSG_IDS[Convert.ToInt32(Id)];
             int tabIndexCan = Convert.ToInt32(Id) + 2;
+            UInt32 currentMsgId = CANBUS_MSG_IDS[tabIndexCan];
 
             var metroDs = new MetroDialogSettings { ColorScheme = MetroDialogColorScheme.Inverted };
             var dgr = MessageDialogResult.Negative;
@@ -257,6 +258,15 @@ namespace CAN_Master
                         rbStandard.IsChecked = true;
                 }
             }
+        }
+
+        /// <summary>
+        /// Asks whether the message ID is to be changed
+        /// </summary>
+        private async Task<MessageDialogResult> ChkboxIDChangeMesgBox()
+        {
+            var metroDs = new MetroDialogSettings { ColorScheme = MetroDialogColorScheme.Inverted };
+            return await DialogManager.ShowMessageAsync(MetroMain, "Do you want to change Message Id?", "It is going to be reset", MessageDialogStyle.AffirmativeAndNegative, metroDs);
         }
     }
 }

@@ -9,20 +9,12 @@ using CAN_Master.Helpers;
 using CAN_Master.Models;
 using System.IO.Ports;
 using System.ComponentModel;
-using CAN_Master.Communications;
-using CAN_Master.Supported_Functions;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using Newtonsoft.Json;
 using MahApps.Metro.Controls;
 using System.Reflection;
-using CAN_Master.Communications.SerialCommands.State;
 using System.Timers;
-using CAN_Master.Communications.SerialCommands.Messages.Sent;
-using CAN_Master.Communications.SerialCommands.State.ReadParameters;
-using CAN_Master.Communications.SerialCommands.Messages.Received;
-using CAN_Master.Communications.SerialCommands;
-using CAN_Master.Communications.SerialCommands.State.ReadParameters.Commands;
 using AutoUpdaterDotNET;
 
 namespace CAN_Master

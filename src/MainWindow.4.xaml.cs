@@ -9,13 +9,10 @@ using System.Windows.Threading;
 using Newtonsoft.Json;
 using CAN_Master.Models;
 using System.Net.Http;
-using CAN_Master.Configurator;
 using System.Net.NetworkInformation;
 using System.IO.Ports;
 using System.Collections.ObjectModel;
 using System.Windows.Controls.Primitives;
-using static CAN_Master.Configurator.DataholderManager;
-using static CAN_Master.Models.DataCollection;
 using System.Windows.Threading;
 
 namespace CAN_Master

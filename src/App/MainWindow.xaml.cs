@@ -6,7 +6,6 @@ using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using Profile.Messages;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

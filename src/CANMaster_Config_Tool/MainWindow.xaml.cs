@@ -12,15 +12,12 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
-using CAN_Master.AppConstants;
 using CAN_Master.Handlers;
 using CAN_Master.Helpers;
 using CAN_Master.Models;
-using CAN_Tool.Commands;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Win32;
-using static CAN_Master.AppConstants.Constants;
 using Application = System.Windows.Application;
 using ComboBox = System.Windows.Controls.ComboBox;
 using DataGrid = System.Windows.Controls.DataGrid;
@@ -133,7 +130,7 @@ namespace CAN_Master
             var dataGridRow = dataGridItems.Where(x => x.ID == selectedValue.ID).FirstOrDefault();
             if (dataGridRow != null)
             {
-                HandleFilterChanges(dataGridRow, selectedValue);
+                HandleFilterChanges(dataGridRow, selectedValue, true);
             }
         }
 

@@ -18,7 +18,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Xml.Serialization;
 using AutoUpdaterDotNET;
-using NotificationType = MahApps.Metro.Controls.Dialogs.NotificationType;
 using Button = System.Windows.Controls.Button;
 using CheckBox = System.Windows.Controls.CheckBox;
 using ComboBox = System.Windows.Controls.ComboBox;

@@ -1,6 +1,5 @@
 using AutoUpdaterDotNET;
 using CAN_Master.Helpers;
-using CAN_Master.Managers;
 using CAN_Master.Models;
 using MahApps.Metro.Controls.Dialogs;
 using System;
@@ -12,6 +11,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace CAN_Master
 {
@@ -194,6 +194,132 @@ namespace CAN_Master
         private void flyoutSettings_ClosingFinished(object sender, RoutedEventArgs e)
         {
 
+        }
+
+        public ObservableCollection<byte> CANBUS_MSG_SOURCE
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<UInt32> CANBUS_MSG_IDS
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> BTS0_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> BTS1_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT0_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT1_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT2_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT3_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT4_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT5_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT6_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT7_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT8_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT9_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT10_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT11_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT12_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT13_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT14_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<byte> CMBIT15_DATA_BYTES
+        {
+            get;
+            set;
+        }
+
+        public ObservableCollection<SolidColorBrush> STATUS_BIT_COLOR
+        {
+            get;
+            set;
         }
 
         public ObservableCollection<byte> CANBUS_MSG_SOURCE_COPY

@@ -1,8 +1,6 @@
 using System;
 using System.Security.Cryptography;
 using static CAN_Master.MainWindow;
-using static CAN_Master.CommonHelper;
-using static CAN_Master.Field;
 using System.Windows;
 using System.Windows.Controls;
 using CAN_Master.Models;

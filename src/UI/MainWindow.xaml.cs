@@ -1,8 +1,5 @@
 using AutoUpdaterDotNET;
 using CAN_Master.Models;
-using CANMaster_Config_Tool.Models;
-using CANMaster_Config_Tool.UI.Modals;
-using CANMaster_Config_Tool.Utils;
 using MahApps.Metro.Controls.Dialogs;
 using System;
 using System.ComponentModel;
@@ -11,7 +8,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Utils;
 
 namespace CAN_Master
 {

@@ -20,6 +20,7 @@ using MahApps.Metro.Controls;
 using System.Data;
 using System.Net.Sockets;
 using CAN_Master.Handlers;
+using CAN_Master.Resources;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
@@ -340,8 +341,8 @@ namespace CAN_Master
                         FileName = item.FileName,
                         FileURL = item.FileURL,
                         BaudRate = item.BaudRate,
-                        isVerified = item.IsVerified,
-                        Status = item.IsVerified ? "Verified" : "Not Verified",
+                        isVerified = item.isVerified,
+                        Status = item.isVerified ? "Verified" : "Not Verified",
                         CANConnection = item.CANConnection,
                         Description = item.Description,
                         SignalTypeName = item.SignalTypeName,

@@ -17,7 +17,7 @@ namespace CAN_Master.Helpers
         //Used for Sort By ascending and descending with key
         public static void Sort<TSource, TKey>(this ObservableCollection<TSource> source, Func<TSource, TKey> keySelector, SortBy sortBy)
         {
-            if (sortBy == SortBy.ASC)
+            if (sortBy == SortBy.Ascending)
             {
                 var sortedList = source.OrderBy(keySelector).ToList();
                 source.Clear();

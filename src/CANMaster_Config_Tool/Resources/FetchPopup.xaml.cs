@@ -166,7 +166,7 @@ namespace CAN_Master.Resources
                     signalFilterItems.FileName = resultRecord.FileName;
                     signalFilterItems.FileURL = resultRecord.FileURL;
                     signalFilterItems.BaudRate = resultRecord.BaudRate;
-                    signalFilterItems.isVerified = resultRecord.IsVerified;
+                    signalFilterItems.isVerified = resultRecord.isVerified;
                     signalFilterItems.CANConnection = resultRecord.CANConnection;
                     signalFilterItems.Year = resultRecord.Year;
                     signalFilterItems.Description = resultRecord.Description;

@@ -3,7 +3,6 @@ using CAN_Master.Models;
 using CAN_Master.Profile;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using MahApps.Metro.IconPacks;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Concurrent;
@@ -12,6 +11,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.IO.Ports;
 using System.Linq;
+using System.Reflection;
 using System.Net.NetworkInformation;
 using System.Net.WebSockets;
 using System.Runtime.InteropServices;
@@ -19,8 +19,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using System.Windows.Media;
 using System.Windows.Threading;
-using static CAN_Master.Helpers.AutoWakeUpHelper;
 
 namespace CAN_Master
 {
@@ -137,11 +137,24 @@ namespace CAN_Master
             InitLoad,
             InitLoadProgress,
             Data,
+            opGenSettings,
+            opDataBlocks,
             EOF,
             ErrorOccured
         };
 
         OpStages uploadStage;
+
+        /// <summary>
+        /// Operation of a '$3' request (byte [2])
+        /// </summary>
+        enum OpModes : byte
+        {
+            WT_GEN = (byte)'a',
+            WT_SENS_BLOCK = (byte)'b',
+            RD_GEN = (byte)'c',
+            RD_SENS_BLOCK = (byte)'d'
+        };
 
         #endregion
 
@@ -268,6 +281,198 @@ namespace CAN_Master
 
         }
 
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private const string radCMBitPrefix = "radCMBit";
+        private bool bitValue = false;
+        private int CMMsgLength12 = 8;
+        private int CMMsgLength13 = 8;
+        private int CMMsgLength14 = 8;
+
+        public MainWindow(Session session)
+        {
+            _sessionHelper = new SessionHelper();
+            _sessionUser = _sessionHelper.Init(session);
+
+            dataGridItems = new ObservableCollection<DataGridItem>();
+            removedDataGridItems = new ObservableCollection<DataGridItem>();
+            exportedItem = new ExportItem();
+            filterValues = new ObservableCollection<FilterValue>();
+            messageIdDict = new Dictionary<string, uint>();
+            messageSourceDict = new Dictionary<string, byte>();
+            messageFormatDict = new Dictionary<string, bool>();
+            customFlagDict = new Dictionary<string, bool>();
+            msgIdInputDict = new Dictionary<string, uint>();
+            msgSourceInputDict = new Dictionary<string, byte>();
+            msgFormatInputDict = new Dictionary<string, bool>();
+            eProfile = new Profile.Xml();
+            signalFilterCollection = new ObservableCollection<SignalFilter>();
+            signalsPerPage = 10;
+            currentPage = 1;
+            maxPages = 1;
+
+            CANBUS_MSG_SOURCE = new ObservableCollection<byte>(new byte[18]);
+            CANBUS_MSG_IDS = new ObservableCollection<uint>(new uint[18]);
+            BTS0_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            BTS1_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT0_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT1_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT2_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT3_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT4_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT5_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT6_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT7_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT8_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT9_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT10_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT11_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT12_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT13_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT14_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT15_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            STATUS_BIT_COLOR = new ObservableCollection<SolidColorBrush>(Enumerable.Repeat(Brushes.Black, 18));
+            CANBUS_MSG_SOURCE_COPY = new ObservableCollection<byte>(new byte[18]);
+            CANBUS_MSG_IDS_COPY = new ObservableCollection<uint>(new uint[18]);
+            MSG_FORMAT_COPY = new Dictionary<int, string>();
+            CAN_PORT_COPY = new Dictionary<int, string>();
+            BTS0_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            BTS1_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT0_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT1_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT2_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT3_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT4_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT5_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT6_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT7_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT8_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT9_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT10_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT11_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT12_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT13_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT14_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT15_DATA_BYTES_COPY = new ObservableCollection<byte>();
+
+            accountUserName.Text = _sessionUser?.UserName;
+            tbGUIversion.Text = Assembly.GetExecutingAssembly().GetName().Version.ToString(3);
+            tbIxtalioStatus.Text = msgStatusDisConnected;
+            gridList.ItemsSource = dataGridItems;
+        }
+
+        #region Nested Types
+        public enum enAccessMode
+        {
+            Export,
+            Import
+        }
+
+        enum LOG_COLORS
+        {
+            NORMAL,
+            SUCCESS,
+            WARNING,
+            ERROR
+        }
+
+        enum LOG_TYPE
+        {
+            INFO,
+            DATA
+        }
+
+        delegate Point GetPosition(IInputElement element);
+
+        public class GetMakeNames : CarMake
+        {
+        }
+
+        public class GetModelNames : CarModel
+        {
+            public int makeId { get; set; }
+        }
+
+        public class Car
+        {
+            public List<GetMakeNames> getMakeNames { get; set; }
+        }
+
+        public class Model
+        {
+            public List<GetModelNames> getModelNames { get; set; }
+        }
+
+        public class GetSignalTypeNames
+        {
+            public int id { get; set; }
+            public string name { get; set; }
+        }
+
+        public class SignalType
+        {
+            public List<GetSignalTypeNames> getSignalTypeNames { get; set; }
+        }
+
+        public class SignalFilter : CarSignals
+        {
+        }
+
+        public class FetchSignalReponse : FetchSignalsReponse
+        {
+        }
+
+        /// <summary>
+        /// Request body of the signal report listing
+        /// </summary>
+        public class FetchSignal
+        {
+            public int page { get; set; }
+            public int size { get; set; }
+            public Dictionary<string, string>[] filterBy { get; set; }
+        }
+
+        public class FileDetail
+        {
+            public string FileName { get; set; }
+            public long FileSize { get; set; }
+        }
+
+        /// <summary>
+        /// Response of the signal file upload
+        /// </summary>
+        public class FileDetails
+        {
+            public List<FileDetail> listFileResponse { get; set; }
+        }
+
+        /// <summary>
+        /// A scanned CAN ID in the filter list
+        /// </summary>
+        public class FilterValue : NotifyPropertyChanged
+        {
+            private bool _isCheck;
+
+            public string ID { get; set; }
+            public uint BinaryId { get; set; }
+            public bool isCheck
+            {
+                get => _isCheck;
+                set
+                {
+                    _isCheck = value;
+                    OnPropertyChanged();
+                }
+            }
+        }
+
+        public class IpInfo
+        {
+            public string Ip { get; set; }
+            public string Country { get; set; }
+        }
+        #endregion
+
         #region MainWindow Controls
 
         internal MainWindow MetroMain;
@@ -276,6 +481,10 @@ namespace CAN_Master
 
         #region StatusBar Controller
         internal TextBlock accountUserName;
+        internal ComboBox RB_CMBit9EX_29S;
+        internal ComboBox RB_CMBit10EX_29S;
+        internal ComboBox RB_CMBit11EX_29S;
+        internal RadioButton radCM15SetByte6Bit1;
         internal TabControl tabConMain;
         internal TabItem tiConfig;
         internal Button btnEnterBoot;

@@ -66,6 +66,22 @@ namespace CAN_Master.Common
         public const string UpdateXmlUrl = "https://updates.example/production/Can_Master_Releases/update.xml";
         public const int TotalFadeOutSeconds = 5;
     }
+    public static class TextConstants
+    {
+        public const string DialogBoxChangeMessageContent = "The message ID, source and data bytes of this block are going to be reset. ";
+        public const string DialogBoxMessageContentPleaseReview = "Please review the configuration afterwards.";
+        public const uint DefaultIdExtended = 0x18FF2501u;
+        public const byte DefaultIdSource = 1;
+        public const int DataBytesCount = 8;
+        public const string RadioBtnDefaultBitValue = "I";
+        public const string RadioBtnOneBitValue = "1";
+        public const byte OneBitValue = 1;
+        public const byte ZeroBitValue = 0;
+    }
+    public static class CompanyConstants
+    {
+        public const string PromptCompanyNameApplicationName = Constants.Application_Title;
+    }
     public enum ByteName
     {
         ZERO, ONE, TWO, THREE, FOUR, FIVE, SIX, SEVEN

@@ -1,5 +1,4 @@
 using CAN_Master.Models;
-using CAN_Master.Utilities;
 using System.ComponentModel;
 using System.Net.Http;
 using System.Windows;

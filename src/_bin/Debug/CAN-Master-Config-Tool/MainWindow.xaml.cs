@@ -26,8 +26,6 @@ namespace CAN_Master
     {
         #region Fields
 
-        private ObservableCollection<DataGridItem> dataGridItems;
-        public Session _sessionUser;
 
         #endregion Fields
 

@@ -110,5 +110,9 @@ namespace CAN_Master.Models
         /// To Select CAN-ID Message for Advanced Bit Calculator
         /// </summary>
         public int CanMsgIdIndex { get; set; }
+        /// <summary>
+        /// Value of the bit to set after a reset ("1" sets it)
+        /// </summary>
+        public string BitValue { get; set; }
     }
 }
