@@ -28,7 +28,7 @@ namespace CAN_Master
             int index = RB_CMBit9EX_29S.SelectedIndex;
 
             CMBIT9_DATA_BYTES = new ObservableCollection<byte>();
-            for (int i = 0; i < 16; i++) CMBIT9_DATA_BYTES.Add(0);
+            for (int i = 0; i < 24; i++) CMBIT9_DATA_BYTES.Add(0);
 
             var result = await ((MetroWindow)System.Windows.Application.Current.MainWindow).ShowMessageAsync("Export Bits to configuration file", " Are you sure to export bits and bytes to configuration file ?\n");
             if (result == MessageDialogResult.Affirmative)
@@ -76,7 +76,7 @@ namespace CAN_Master
             int index = RB_CMBit10EX_29S.SelectedIndex;
 
             CMBIT10_DATA_BYTES = new ObservableCollection<byte>();
-            for (int i = 0; i < 16; i++) CMBIT10_DATA_BYTES.Add(0);
+            for (int i = 0; i < 24; i++) CMBIT10_DATA_BYTES.Add(0);
 
             var result = await ((MetroWindow)System.Windows.Application.Current.MainWindow).ShowMessageAsync("Export Bits to configuration file", " Are you sure to export bits and bytes to configuration file ?\n");
             if (result == MessageDialogResult.Affirmative)
@@ -123,7 +123,7 @@ namespace CAN_Master
             int index = RB_CMBit11EX_29S.SelectedIndex;
 
             CMBIT11_DATA_BYTES = new ObservableCollection<byte>();
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < 24; i++)
                 CMBIT11_DATA_BYTES.Add(0);
 
             var result = await ((MetroWindow)System.Windows.Application.Current.MainWindow).ShowMessageAsync(

@@ -162,7 +162,7 @@ namespace CAN_Master
                 {
                     var copiedData = Clipboard.GetText();
                     File.WriteAllText(sfd.FileName, copiedData.Replace('\t', ','), Encoding.UTF8);
-                    Process.Start(sfd.FileName);
+                    Process.Start(new ProcessStartInfo(sfd.FileName) { UseShellExecute = true });
                 }
 
                 dg.UnselectAllCells();
@@ -807,6 +807,102 @@ namespace CAN_Master
             }
         }
 
+        #region Scanner Feed
 
+        /// <summary>
+        /// Starts or stops scanning: '$0' with [2] = 1 (start) or 0 (stop) and the two scan baud indexes
+        /// </summary>
+        private void btnStartStopScanner_Click(object sender, RoutedEventArgs e)
+        {
+            is_scanner_running = !is_scanner_running;
+            if (is_scanner_running)
+            {
+                gridList.ItemsSource = dataGridItems;
+            }
+
+            byte[] packet = new byte[64];
+            packet[0] = (byte)'$';
+            packet[1] = (byte)'0';
+            packet[2] = (byte)(is_scanner_running ? 1 : 0);
+            packet[3] = (byte)cmbScanBaudCAN0.SelectedIndex;
+            packet[4] = (byte)cmbScanBaudCAN1.SelectedIndex;
+            writeUsbHid(packet);
+
+            btnStartStopScanner.Content = is_scanner_running ? "Stop" : "Start";
+        }
+
+        private void btnClearSignals_Click(object sender, RoutedEventArgs e)
+        {
+            dataGridItems.Clear();
+            removedDataGridItems.Clear();
+            filterValues.Clear();
+        }
+
+        /// <summary>
+        /// Applies a '$2' frame: [2] port (1 = CAN-V, 2 = CAN), [3] 1 = 29-bit, [4..7] message ID,
+        /// [8] length, [9..16] data bytes 0..7, [17..20] device time in ms
+        /// </summary>
+        private void scannerFrameReceived(byte[] report)
+        {
+            uint binaryId = BitConverter.ToUInt32(report, 4);
+            if (endInt > 0 && (binaryId < startInt || binaryId > endInt))
+            {
+                return;
+            }
+
+            string id = binaryId.ToString("X");
+            string port = report[2] == 1 ? "CAN-V" : "CAN";
+            uint deviceTime = BitConverter.ToUInt32(report, 17);
+
+            DataGridItem item = dataGridItems.FirstOrDefault(x => x.ID == id && x.Port == port);
+            if (item == null)
+            {
+                item = new DataGridItem { ID = id, BinaryId = binaryId, Port = port, RollNo = dataGridItems.Count + 1, Delta = "0" };
+                dataGridItems.Add(item);
+                filterList(id, binaryId);
+            }
+            else
+            {
+                item.Delta = (deviceTime - uint.Parse(item.TimeStamp)).ToString();
+            }
+
+            item.MessageFormat = report[3] == 1 ? "29" : "11";
+            item.TimeStamp = deviceTime.ToString();
+            item.UpdatedTime = DateTime.Now;
+
+            string[] hex = report.Skip(9).Take(8).Select(b => b.ToString("X2")).ToArray();
+            item.Zero = hex[0];
+            item.One = hex[1];
+            item.Two = hex[2];
+            item.Three = hex[3];
+            item.Four = hex[4];
+            item.Five = hex[5];
+            item.Six = hex[6];
+            item.Seven = hex[7];
+
+            var changedBytes = new List<bool>();
+            var canBytes = new[] { item.zeroByte, item.oneByte, item.twoByte, item.threeByte, item.fourByte, item.fiveByte, item.sixByte, item.sevenByte };
+            for (int i = 0; i < canBytes.Length; i++)
+            {
+                canBytes[i].ByteCollection = ExtensionHelper.BitDataCollection(hex[i]);
+                canBytes[i].OnByteChanged(changedBytes);
+            }
+
+            if (removedDataGridItems.Remove(item))
+            {
+                item.HideItem = false;
+            }
+
+            if (autoHide.IsChecked == true && nudSecToHide.Value != null)
+            {
+                foreach (DataGridItem idleItem in dataGridItems.Where(x => !x.HideItem && DateTime.Now.Subtract(x.UpdatedTime).TotalSeconds > nudSecToHide.Value.Value).ToList())
+                {
+                    idleItem.HideItem = true;
+                    removedDataGridItems.Add(idleItem);
+                }
+            }
+        }
+
+        #endregion
     }
 }
