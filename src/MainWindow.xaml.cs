@@ -518,6 +518,7 @@ namespace CAN_Master
                 data[2] = 1;
 
                 writeUsbHid(data);
+                logDataNow(uploadMessages, LOG_COLORS.SUCCESS);
 
                 (sender as DispatcherTimer).Stop();
                 uploadTimer = null;
