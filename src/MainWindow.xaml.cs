@@ -941,7 +941,7 @@ namespace CAN_Master
         }
 
         /// <summary>
-        /// The slot now holds what the device has: upload takes it from the UI, not from a fetched signal.
+        /// The slot forgets its fetched signal (flag, bytes, format, port): upload takes it from the UI, and a later fetch starts clean.
         /// </summary>
         private void clearFetchedSignal(int slot)
         {
@@ -953,6 +953,16 @@ namespace CAN_Master
                     () => CM14_isFetched = false, () => CM15_isFetched = false
                 };
             clearFlag[slot]();
+
+            var dataBytesCopy = new ObservableCollection<byte>[] {
+                    BTS0_DATA_BYTES_COPY, BTS1_DATA_BYTES_COPY, CMBIT0_DATA_BYTES_COPY, CMBIT1_DATA_BYTES_COPY, CMBIT2_DATA_BYTES_COPY,
+                    CMBIT3_DATA_BYTES_COPY, CMBIT4_DATA_BYTES_COPY, CMBIT5_DATA_BYTES_COPY, CMBIT6_DATA_BYTES_COPY, CMBIT7_DATA_BYTES_COPY,
+                    CMBIT8_DATA_BYTES_COPY, CMBIT9_DATA_BYTES_COPY, CMBIT10_DATA_BYTES_COPY, CMBIT11_DATA_BYTES_COPY, CMBIT12_DATA_BYTES_COPY,
+                    CMBIT13_DATA_BYTES_COPY, CMBIT14_DATA_BYTES_COPY, CMBIT15_DATA_BYTES_COPY
+                };
+            dataBytesCopy[slot].Clear();
+            MSG_FORMAT_COPY.Remove(slot);
+            CAN_PORT_COPY.Remove(slot);
         }
         #endregion
     }

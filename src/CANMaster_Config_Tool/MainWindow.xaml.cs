@@ -46,10 +46,10 @@ namespace CAN_Master
                 var item = new DataGridItem();
                 var tmpFrom = new DataTable();
                 tmpFrom.Columns.Add("Delta", typeof(string));
-                tmpFrom.Columns.Add("ID", typeof(uint));
-                tmpFrom.Columns.Add("Time Stamp", typeof(string));
+                tmpFrom.Columns.Add("ID", typeof(string));
+                tmpFrom.Columns.Add("TimeStamp", typeof(string));
                 tmpFrom.Columns.Add("Port", typeof(string));
-                tmpFrom.Columns.Add("Message Type", typeof(string));
+                tmpFrom.Columns.Add("MessageFormat", typeof(string));
                 tmpFrom.Columns.Add("Zero", typeof(string));
                 tmpFrom.Columns.Add("One", typeof(string));
                 tmpFrom.Columns.Add("Two", typeof(string));
@@ -80,7 +80,7 @@ namespace CAN_Master
                         item.Six = strArr[11];
                         item.Seven = strArr[12];
 
-                        tmpFrom.Rows.Add(strArr);
+                        tmpFrom.Rows.Add(strArr.Take(tmpFrom.Columns.Count).ToArray());
 
                     }
                     var dataView = new DataView(tmpFrom);
@@ -845,19 +845,25 @@ namespace CAN_Master
         private void scannerFrameReceived(byte[] report)
         {
             uint binaryId = BitConverter.ToUInt32(report, 4);
-            if (endInt > 0 && (binaryId < startInt || binaryId > endInt))
-            {
-                return;
-            }
-
             string id = binaryId.ToString("X");
             string port = report[2] == 1 ? "CAN-V" : "CAN";
             uint deviceTime = BitConverter.ToUInt32(report, 17);
 
             DataGridItem item = dataGridItems.FirstOrDefault(x => x.ID == id && x.Port == port);
+            if (endInt > 0 && (binaryId < startInt || binaryId > endInt))
+            {
+                if (item != null && !item.HideItem)
+                {
+                    item.HideItem = true;
+                    removedDataGridItems.Add(item);
+                }
+                return;
+            }
+
             if (item == null)
             {
                 item = new DataGridItem { ID = id, BinaryId = binaryId, Port = port, RollNo = dataGridItems.Count + 1, Delta = "0" };
+                item.ClearAllSelectedItems();
                 dataGridItems.Add(item);
                 filterList(id, binaryId);
             }

@@ -16,7 +16,7 @@ namespace CAN_Master.Profile
         public abstract object GetValue(string section, string entry);
 
         /// <summary>
-        /// Stores the value of the entry, creating the section when needed.
+        /// Stores the value of the entry, creating the section when needed; a null value removes the entry.
         /// </summary>
         public abstract void SetValue(string section, string entry, object value);
 

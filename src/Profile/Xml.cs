@@ -32,13 +32,21 @@ namespace CAN_Master.Profile
             }
 
             XElement entryElement = FindEntry(document.Root, section, entry);
-            if (entryElement == null)
+            if (value == null)
             {
-                entryElement = new XElement("entry", new XAttribute("name", entry));
-                sectionElement.Add(entryElement);
+                entryElement?.Remove();
+            }
+            else
+            {
+                if (entryElement == null)
+                {
+                    entryElement = new XElement("entry", new XAttribute("name", entry));
+                    sectionElement.Add(entryElement);
+                }
+
+                entryElement.Value = value.ToString();
             }
 
-            entryElement.Value = value?.ToString() ?? string.Empty;
             document.Save(Name);
         }
 

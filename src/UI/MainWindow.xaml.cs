@@ -57,7 +57,7 @@ namespace CAN_Master
                     var bCan0Baud = Convert_ObjtoByte(can0Baud);
                     var bCan0Pwr = Convert_ObjtoByte(can0Pwr);
                     var bCan0PwrDown = Convert_ObjtoByte(eProfile.GetValue("General_Settings", "Can_0_AutoPowerDown"));
-                    var bCan0PwrDownTimer = Convert_ObjtoByte(eProfile.GetValue("General_Settings", "Can_0_AutoPowerDown_Timer"));
+                    var bCan0PwrDownTimer = Convert_ObjtoUInt32(eProfile.GetValue("General_Settings", "Can_0_AutoPowerDown_Timer"));
                     var bCan0WkupDrb = Convert_ObjtoByte(eProfile.GetValue("General_Settings", "Can_0_WakeUp_DRB"));
                     var bCan0WkupDrband = Convert_ObjtoByte(eProfile.GetValue("General_Settings", "Can_0_WakeUp_DRB_onMsg"));
 

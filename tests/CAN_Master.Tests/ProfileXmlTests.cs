@@ -15,6 +15,8 @@ namespace CAN_Master.Tests
                 writer.SetValue("General_Settings", "Can_0_Baud", 2);
                 writer.SetValue("General_Settings", "Can_0_Baud", 3);
                 writer.SetValue("CAN_Master_Profile", "FIRMWARE", "1.0.0");
+                writer.SetValue("Vehicle_Settings", "Car_Year", 2020);
+                writer.SetValue("Vehicle_Settings", "Car_Year", null);
 
                 Profile.Profile reader = new Profile.Xml { Name = file };
                 Assert.Equal("3", reader.GetValue("General_Settings", "Can_0_Baud"));
@@ -22,6 +24,7 @@ namespace CAN_Master.Tests
                 Assert.Equal("1.0.0", reader.GetValue("CAN_Master_Profile", "FIRMWARE"));
                 Assert.Null(reader.GetValue("General_Settings", "Can_1_Baud"));
                 Assert.Null(reader.GetValue("Vehicle_Settings", "Can_0_Baud"));
+                Assert.Null(reader.GetValue("Vehicle_Settings", "Car_Year"));
                 Assert.Equal(-1, reader.GetValue("General_Settings", "Can_1_Baud", -1));
                 Assert.Equal(-1, reader.GetValue("CAN_Master_Profile", "FIRMWARE", -1));
             }

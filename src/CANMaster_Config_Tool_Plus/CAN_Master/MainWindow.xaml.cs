@@ -172,8 +172,7 @@ namespace CAN_Master
                 {
                     string value = match.Value;
                     int key = int.Parse(value);
-                    this.MSG_FORMAT_COPY.Remove(key);
-                    this.CAN_PORT_COPY.Remove(key);
+                    this.clearFetchedSignal(key);
                 }
             }
             catch
