@@ -5,7 +5,9 @@
  * shared/device-protocol.md ("The stand-in") describes:
  *   - exports the AHid_* functions with the cdecl signatures of the DllImports in src/GUI/Views/MainWindow.xaml.cs;
  *   - simulates one CAN Master (VID 0x2DAB, PID 0xC028) that is always attached; it does no USB I/O;
- *   - accepts any licence bytes, as a free licence does;
+ *   - holds no licence: AHid_Init keeps the window it is given and answers AHID_LICENSE_ERROR whatever the licence
+ *     bytes, so the application's licence check stays in force (the app shows "Licence error" and stays disconnected);
+ *     the other exports still simulate the device;
  *   - keeps the last WT_GEN body and the 18 WT_SENS_BLOCK bodies in memory and answers RD_GEN / RD_SENS_BLOCK from them;
  *   - answers firmware 1.0.0 and a fixed serial number;
  *   - answers the '$1' status request from the stored blocks against the IDs of a small simulated bus;
@@ -193,7 +195,7 @@ static int valid_pipe(int pipe, int type)
 AHID_EXPORT int __cdecl AHid_Init(int wnd, unsigned char *licence)
 {
     HWND hwnd = (HWND)(INT_PTR)wnd;
-    (void)licence;                                /* any licence is accepted, as a free licence is */
+    (void)licence;                                /* no licence is held: every licence is refused */
     if (!IsWindow(hwnd))
         return AHID_WRONG_PARAMETER;
 
@@ -208,7 +210,7 @@ AHID_EXPORT int __cdecl AHid_Init(int wnd, unsigned char *licence)
             CloseHandle(thread);
     }
     ReleaseSRWLockExclusive(&lock);
-    return AHID_OK;
+    return AHID_LICENSE_ERROR;
 }
 
 AHID_EXPORT int __cdecl AHid_Register(int *pipe, unsigned int vid, unsigned int pid, int mi,

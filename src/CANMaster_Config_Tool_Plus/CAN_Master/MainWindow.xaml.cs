@@ -87,7 +87,7 @@ namespace CAN_Master
             {
                 using (Ping ping = new Ping())
                 {
-                    result = (ping.Send("google.com").Status == IPStatus.Success);
+                    result = (ping.Send(ConfigurationManager.AppSettings["InternetCheckHost"]).Status == IPStatus.Success);
                 }
             }
             catch (Exception)

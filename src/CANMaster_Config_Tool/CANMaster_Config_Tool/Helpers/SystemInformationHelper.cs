@@ -45,7 +45,7 @@ namespace CAN_Master.Helpers
             try
             {
                 Ping myPing = new Ping();
-                string host = "google.com";
+                string host = System.Configuration.ConfigurationManager.AppSettings["InternetCheckHost"];
                 byte[] buffer = new byte[32];
                 int timeout = 1000;
                 PingOptions pingOptions = new PingOptions();

@@ -99,6 +99,12 @@ namespace MahApps.Metro.Controls.Dialogs
             dialog.Content = body;
 
             ProgressDialogController controller = new ProgressDialogController(dialog, messageText, progressBar, cancel);
+            if (owner != null)
+            {
+                // The progress dialog covers its window: the window takes no input until the dialog closes.
+                owner.IsEnabled = false;
+                dialog.Closed += (sender, e) => owner.IsEnabled = true;
+            }
             dialog.Show();
             return controller;
         }
