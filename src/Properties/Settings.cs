@@ -1,26 +1,32 @@
+using System;
 using System.Configuration;
+using System.Security.Cryptography;
 
 namespace CAN_Master.Properties
 {
     /// <summary>
-    /// Application settings: the AES-256 key and IV (base64) that encrypt the local session files.
+    /// Application settings: the AES-256 key (base64) that encrypts the local session files. No key ships with the
+    /// application: each user's is made at random when the settings first load, and kept in that user's settings.
     /// </summary>
     internal sealed class Settings : ApplicationSettingsBase
     {
         public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 
-        [ApplicationScopedSetting]
-        [DefaultSettingValue("EVCdh46NfCqc/4VDMWfVxrUgIW9eYRwlC3aWJqihxlU=")]
+        [UserScopedSetting]
+        [DefaultSettingValue("")]
         public string EncryptionKey
         {
             get { return (string)this["EncryptionKey"]; }
         }
 
-        [ApplicationScopedSetting]
-        [DefaultSettingValue("KpXlf+EXjmkg/yP9BT/0Rw==")]
-        public string EncryptionIV
+        protected override void OnSettingsLoaded(object sender, SettingsLoadedEventArgs e)
         {
-            get { return (string)this["EncryptionIV"]; }
+            base.OnSettingsLoaded(sender, e);
+            if (string.IsNullOrEmpty(EncryptionKey))
+            {
+                this["EncryptionKey"] = Convert.ToBase64String(RandomNumberGenerator.GetBytes(32));
+                Save();
+            }
         }
     }
 }

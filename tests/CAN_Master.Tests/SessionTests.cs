@@ -8,7 +8,8 @@ using Xunit;
 namespace CAN_Master.Tests
 {
     /// <summary>
-    /// The session file lives in the documents folder, which these tests point at a temporary directory.
+    /// The session file lives in the documents folder, and the key that encrypts it in the user settings of the local
+    /// application data folder: these tests point both at a temporary directory.
     /// </summary>
     [Collection("Documents folder")]
     public class SessionTests : IDisposable
@@ -19,6 +20,7 @@ namespace CAN_Master.Tests
         public SessionTests()
         {
             Directory.CreateDirectory(Path.Combine(folder, "Documents"));
+            Directory.CreateDirectory(Path.Combine(folder, ".local", "share"));
             Environment.SetEnvironmentVariable("HOME", folder);
         }
 
@@ -67,16 +69,14 @@ namespace CAN_Master.Tests
 
             Assert.Equal("user@example.com", SessionHelper.CheckLoginInfo());
         }
-    }
 
-    public class EncryptionTests
-    {
         [Fact]
         public async Task DataRoundTripsAndUndecryptableInputGivesNull()
         {
             string encrypted = await EncryptionHelper.EncryptData("{\"Token\":\"abc\"}");
 
             Assert.NotEqual("{\"Token\":\"abc\"}", encrypted);
+            Assert.NotEqual(encrypted, await EncryptionHelper.EncryptData("{\"Token\":\"abc\"}"));
             Assert.Equal("{\"Token\":\"abc\"}", await EncryptionHelper.DecryptData(encrypted));
             Assert.Null(await EncryptionHelper.DecryptData("not base64!"));
             Assert.Equal(string.Empty, await EncryptionHelper.EncryptData(string.Empty));

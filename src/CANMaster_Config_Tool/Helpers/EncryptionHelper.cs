@@ -22,10 +22,11 @@ namespace CAN_Master.Helpers
                 using (var aes = new AesManaged())
                 {
                     var key = Convert.FromBase64String(GetSecurityKey("EncryptionKey"));
-                    var viByteArray = Convert.FromBase64String(GetSecurityKey("EncryptionIV"));
+                    var viByteArray = aes.IV; // a new random IV for each message, written before its cipher text
                     var serializeContentByteArray = System.Text.Encoding.UTF8.GetBytes(serializeContent);
                     using (MemoryStream memoryStream = new MemoryStream())
                     {
+                        memoryStream.Write(viByteArray, 0, viByteArray.Length);
                         using (CryptoStream cs = new CryptoStream(memoryStream, aes.CreateEncryptor(key, viByteArray), CryptoStreamMode.Write))
                         {
                             await cs.WriteAsync(serializeContentByteArray, 0, serializeContentByteArray.Length);
@@ -52,9 +53,10 @@ namespace CAN_Master.Helpers
                 using (var aes = new AesManaged())
                 {
                     var key = Convert.FromBase64String(GetSecurityKey("EncryptionKey"));
-                    var viByteArray = Convert.FromBase64String(GetSecurityKey("EncryptionIV"));
+                    var viByteArray = new byte[aes.IV.Length];
                     var encryptedDataByteArray = Convert.FromBase64String(encryptedData);
-                    using (MemoryStream memoryStream = new MemoryStream(encryptedDataByteArray))
+                    Array.Copy(encryptedDataByteArray, viByteArray, viByteArray.Length);
+                    using (MemoryStream memoryStream = new MemoryStream(encryptedDataByteArray, viByteArray.Length, encryptedDataByteArray.Length - viByteArray.Length))
                     {
                         using (CryptoStream cs = new CryptoStream(memoryStream, aes.CreateDecryptor(key, viByteArray), CryptoStreamMode.Read))
                         {

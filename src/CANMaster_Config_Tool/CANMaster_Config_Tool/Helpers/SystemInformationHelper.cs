@@ -44,7 +44,7 @@ namespace CAN_Master.Helpers
         {
             try
             {
-                Ping myPing = new Ping();
+                using Ping myPing = new Ping();
                 string host = System.Configuration.ConfigurationManager.AppSettings["InternetCheckHost"];
                 byte[] buffer = new byte[32];
                 int timeout = 1000;
