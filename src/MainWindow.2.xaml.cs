@@ -43,7 +43,7 @@ namespace CAN_Master
 
             UInt32 currentMsgId = CANBUS_MSG_IDS[Convert.ToInt32(id)];
             var metroDs = new MetroDialogSettings { ColorScheme = MetroDialogColorScheme.Inverted };
-            var dgr = MessageDialogResult.Negative;
+            var dgr = isFetchingProfile ? MessageDialogResult.Negative : MessageDialogResult.Affirmative;
             var isFlagOn = customFlagDict.Where(x => x.Key == textBoxName).FirstOrDefault();
 
             if (isFlagOn.Value == false)
@@ -51,7 +51,7 @@ namespace CAN_Master
                     if (isFetchingProfile == false)
                         dgr = await DialogManager.ShowMessageAsync(MetroMain, "Do you want to change Message Id?", "It is going to be reset", MessageDialogStyle.AffirmativeAndNegative, metroDs);
 
-            if (dgr == MessageDialogResult.Affirmative || isFlagOn.Value == true || isFetchingProfile == false)
+            if (dgr == MessageDialogResult.Affirmative || isFlagOn.Value == true)
             {
                 if (!customFlagDict.Where(x => x.Key == textBoxName).Any())
                     customFlagDict.Add(textBoxName, true);
@@ -215,7 +215,7 @@ namespace CAN_Master
             UInt32 currentMsgId = CANBUS_MSG_IDS[tabIndexCan];
 
             var metroDs = new MetroDialogSettings { ColorScheme = MetroDialogColorScheme.Inverted };
-            var dgr = MessageDialogResult.Negative;
+            var dgr = isFetchingProfile ? MessageDialogResult.Negative : MessageDialogResult.Affirmative;
             var isFlagOn = customFlagDict.Where(x => x.Key == textBoxName).FirstOrDefault();
 
             if (isFlagOn.Value == false)
@@ -223,7 +223,7 @@ namespace CAN_Master
                     if (isFetchingProfile == false)
                         dgr = await DialogManager.ShowMessageAsync(MetroMain, "Do you want to change Message Id?", "It is going to be reset", MessageDialogStyle.AffirmativeAndNegative, metroDs);
 
-            if (dgr == MessageDialogResult.Affirmative || isFlagOn.Value == true || isFetchingProfile == false)
+            if (dgr == MessageDialogResult.Affirmative || isFlagOn.Value == true)
             {
                 if (!customFlagDict.Where(x => x.Key == textBoxName).Any())
                     customFlagDict.Add(textBoxName, true);

@@ -645,12 +645,12 @@ namespace CAN_Master
                         if (vdCar != null)
                         {
                             var carMake = (GetMakeNames)comboCar.SelectedValue;
-                            eProfile.SetValue("Vehicle_Settings", "Car_Make_Id", carMake.id);
-                            eProfile.SetValue("Vehicle_Settings", "Car_Make_Name", carMake.make);
+                            eProfile.SetValue("Vehicle_Settings", "Car_Make_Id", carMake?.id);
+                            eProfile.SetValue("Vehicle_Settings", "Car_Make_Name", carMake?.make);
 
                             var carMakeModel = (GetModelNames)comboCarModel.SelectedValue;
-                            eProfile.SetValue("Vehicle_Settings", "Car_Model_Id", carMakeModel.id);
-                            eProfile.SetValue("Vehicle_Settings", "Car_Model_Name", carMakeModel.model);
+                            eProfile.SetValue("Vehicle_Settings", "Car_Model_Id", carMakeModel?.id);
+                            eProfile.SetValue("Vehicle_Settings", "Car_Model_Name", carMakeModel?.model);
 
                             object year = comboYear.SelectedValue;
                             eProfile.SetValue("Vehicle_Settings", "Car_Year", year);

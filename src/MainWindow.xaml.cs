@@ -860,7 +860,7 @@ namespace CAN_Master
                 cbDRBAcceptWakepReq.IsChecked = (report[16] & 0x02) != 0;
                 cbDRBSendSleepReq.IsChecked = (report[16] & 0x04) != 0;
                 int timer = report[25] | report[26] << 8;
-                nudPwrInactTimer.Value = cbCMCanvPwrDown.IsChecked == true ? timer : 0;
+                nudPwrInactTimer.Value = report[24] == 1 ? timer : 0;
             }
             finally
             {

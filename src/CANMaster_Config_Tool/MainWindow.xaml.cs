@@ -65,6 +65,7 @@ namespace CAN_Master
                     {
                         var line = reader.ReadLine();
                         var strArr = line.Split(',');
+                        if (strArr.Length < tmpFrom.Columns.Count) continue;
 
                         item.Delta = strArr[0];
                         item.ID = strArr[1];
@@ -716,7 +717,7 @@ namespace CAN_Master
                             if (bitsArray[bitIndex])
                             {
                                 var exportBit = ExtensionHelper.GetSpecificCollectionBytes(dataGridRow, bit0Position)[bitIndex];
-                                triggerBits[bitIndex] = bitsArray[bitIndex];
+                                triggerBits[bitIndex] = exportBit;
                             }
                         }
 

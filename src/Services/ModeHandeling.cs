@@ -45,7 +45,7 @@ namespace CAN_Master
             if (result == MessageDialogResult.Affirmative)
             {
                 CANBUS_MSG_IDS[14] = 0x1FEFB9EFu;
-                CANBUS_MSG_IDS[1] = 0xEF;
+                CANBUS_MSG_SOURCE[14] = 0xEF;
 
                 for (int i = 0; i < 8; i++)
                 {

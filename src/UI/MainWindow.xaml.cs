@@ -67,18 +67,6 @@ namespace CAN_Master
                     var bDrbAcceptWakeupCall = Convert_ObjtoByte(eProfile.GetValue("General_Settings", "Can_1_Accept_WakeUp_Call"));
                     var bDrbSendSleepCall = Convert_ObjtoByte(eProfile.GetValue("General_Settings", "Can_1_Send_Sleep_Call"));
 
-                    cmbBaudCAN0.SelectedIndex = bCan0Baud;
-                    cmbBaudCAN1.SelectedIndex = bCan1TxBaud;
-                    tglEnCanvPwr.IsChecked = bCan0Pwr == 1;
-                    cbCMCanvPwrDown.IsChecked = bCan0PwrDown == 1;
-                    nudPwrInactTimer.Value = cbCMCanvPwrDown.IsChecked == true ? bCan0PwrDownTimer : 0;
-                    cbCMCanvWakeupDRB.IsChecked = bCan0WkupDrb == 1;
-                    cbCMCanvWakeupOnRegMsg.IsChecked = bCan0WkupDrband == 1;
-
-                    cbDRBAcceptSleepReq.IsChecked = bDrbAcceptSleepCall == 1;
-                    cbDRBAcceptWakepReq.IsChecked = bDrbAcceptWakeupCall == 1;
-                    cbDRBSendSleepReq.IsChecked = bDrbSendSleepCall == 1;
-
                     #region CAN_Bus_Settings
                     #region BTS_Settings
 
@@ -113,6 +101,18 @@ namespace CAN_Master
 
                     if (result == MessageDialogResult.Affirmative || !isAlreadyExist)
                     {
+                        cmbBaudCAN0.SelectedIndex = bCan0Baud;
+                        cmbBaudCAN1.SelectedIndex = bCan1TxBaud;
+                        tglEnCanvPwr.IsChecked = bCan0Pwr == 1;
+                        cbCMCanvPwrDown.IsChecked = bCan0PwrDown == 1;
+                        nudPwrInactTimer.Value = (bCan0PwrDown == 1 || bDrbAcceptSleepCall == 1) ? bCan0PwrDownTimer : 0;
+                        cbCMCanvWakeupDRB.IsChecked = bCan0WkupDrb == 1;
+                        cbCMCanvWakeupOnRegMsg.IsChecked = bCan0WkupDrband == 1;
+
+                        cbDRBAcceptSleepReq.IsChecked = bDrbAcceptSleepCall == 1;
+                        cbDRBAcceptWakepReq.IsChecked = bDrbAcceptWakeupCall == 1;
+                        cbDRBSendSleepReq.IsChecked = bDrbSendSleepCall == 1;
+
                         await Task.Delay(100);
                         profileController.SetProgress(10);
                         //BTS 0
@@ -303,7 +303,7 @@ namespace CAN_Master
                         }
 
                         await Task.Delay(100);
-                        profileController.SetProgress(50);
+                        profileController.SetProgress(20);
 
                         //CM 1
                         tabIndex = 1;
@@ -1157,7 +1157,7 @@ namespace CAN_Master
                             CarModel md = new CarModel()
                             {
                                 id = modelid,
-                                model = modelname.ToString()
+                                model = modelname?.ToString()
                             };
 
                             int makeyear = Convert.ToInt32(eProfile.GetValue("Vehicle_Settings", "Car_Year"));
@@ -1231,6 +1231,7 @@ namespace CAN_Master
                 }
                 catch (Exception ex)
                 {
+                    isFetchingProfile = false;
                     if (profileController != null)
                     {
                         await profileController.CloseAsync();

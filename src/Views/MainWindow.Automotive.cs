@@ -577,7 +577,7 @@ namespace CAN_Master
             }
             else
             {
-                textBox.Background = SystemColors.ControlTextBrush;
+                textBox.Background = SystemColors.WindowBrush;
             }
             CheckFilterSignalButton();
         }

@@ -524,7 +524,7 @@ namespace CAN_Master.Models
                 if (_ByteCollection.Count > 0)
                 {
                     int SecondsToFadeOutCollection = 5;
-                    int.TryParse(System.Configuration.ConfigurationManager.AppSettings["TotalFadeOutSeconds"], out SecondsToFadeOutCollection);
+                    if (int.TryParse(System.Configuration.ConfigurationManager.AppSettings["TotalFadeOutSeconds"], out int fadeOutSeconds)) SecondsToFadeOutCollection = fadeOutSeconds;
                     if (PreviousCollection.Count <= 0)
                     {
                         PreviousCollection = _ByteCollection;
