@@ -78,13 +78,14 @@ namespace CAN_Master
                         string baseUrl = ConfigurationManager.AppSettings.Get("BaseURL").ToString();
                         string signalTypesUrl = ConfigurationManager.AppSettings.Get("SignalTypesURL").ToString();
 
-                        var httpClient = new HttpClient { BaseAddress = new Uri(baseUrl) };
+                        using var httpClient = new HttpClient { BaseAddress = new Uri(baseUrl) };
                         ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12; // Use TLS 1.2
 
                         // Set the authorization header with the bearer token
                         httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", accessToken);
 
-                        var response = await httpClient.GetAsync(string.Format("{0}{1}", signalTypesUrl, enAccessMode.Export));
+                        using var response = await httpClient.GetAsync(string.Format("{0}{1}", signalTypesUrl, enAccessMode.Export));
+                        response.EnsureSuccessStatusCode();
 
                         if (response.IsSuccessStatusCode)
                         {

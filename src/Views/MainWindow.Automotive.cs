@@ -197,7 +197,7 @@ namespace CAN_Master
                         var baseURL = ConfigurationManager.AppSettings.Get("BaseURL").ToString();
                         var GetCarMakeURL = ConfigurationManager.AppSettings.Get("GetCarModelURL").ToString();
 
-                        var httpClient = new HttpClient
+                        using var httpClient = new HttpClient
                         {
                             BaseAddress = new Uri(baseURL)
                         };
@@ -313,7 +313,7 @@ namespace CAN_Master
                                     filterBy = filterBy
                                 }), Encoding.UTF8, "application/json");
 
-            var httpClient = new HttpClient
+            using var httpClient = new HttpClient
             {
                 BaseAddress = new Uri(baseURL)
             };
@@ -322,6 +322,7 @@ namespace CAN_Master
             httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", jwtToken);
 
             var response = await httpClient.PostAsync(GetSignalReportURL, filterData);
+            response.EnsureSuccessStatusCode();
 
             var signaleCollection = new ObservableCollection<CarSignals>();
             if (response.IsSuccessStatusCode)
@@ -410,7 +411,17 @@ namespace CAN_Master
 
             await _sessionHelper.CreateLocalCarData(car);
             currentPage = 1;
-            await GetSignalReportListing();
+            try
+            {
+                await GetSignalReportListing();
+            }
+            catch (Exception)
+            {
+                await profileController.CloseAsync();
+                profileController = null;
+                await DialogManager.ShowMessageAsync(this, "Error", "something went wrong while fetching signal reports.", MessageDialogStyle.Affirmative);
+                return;
+            }
 
             // Update progress to 100% when complete
             profileController.SetProgress(100);
@@ -447,7 +458,7 @@ namespace CAN_Master
             {
                 if (selectedMake.make == "Other")
                 {
-                    var isOtherCarMakeFilled = !String.IsNullOrEmpty(otherCarMake.Text);
+                    isCarSelected = !String.IsNullOrEmpty(otherCarMake.Text);
                 }
             }
             var selectedModel = (GetModelNames)comboCarModel.SelectedValue;
@@ -455,7 +466,7 @@ namespace CAN_Master
             {
                 if (selectedModel.model == "Other")
                 {
-                    var isOtherCarModelFilled = !String.IsNullOrEmpty(otherCarModel.Text);
+                    isCarModelSelected = !String.IsNullOrEmpty(otherCarModel.Text);
                 }
             }
             if (isCarSelected == true && isCarModelSelected == true)
@@ -470,7 +481,14 @@ namespace CAN_Master
             if (currentPage > 1)
             {
                 currentPage--;
-                await GetSignalReportListing();
+                try
+                {
+                    await GetSignalReportListing();
+                }
+                catch (Exception)
+                {
+                    await DialogManager.ShowMessageAsync(this, "Error", "something went wrong while fetching signal reports.", MessageDialogStyle.Affirmative);
+                }
             }
         }
 
@@ -479,7 +497,14 @@ namespace CAN_Master
             if (currentPage < maxPages)
             {
                 currentPage++;
-                await GetSignalReportListing();
+                try
+                {
+                    await GetSignalReportListing();
+                }
+                catch (Exception)
+                {
+                    await DialogManager.ShowMessageAsync(this, "Error", "something went wrong while fetching signal reports.", MessageDialogStyle.Affirmative);
+                }
             }
         }
 

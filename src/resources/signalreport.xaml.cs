@@ -171,7 +171,7 @@ namespace CAN_Master.Resources
                         {
                             await DialogManager.ShowMessageAsync(mainWindow, "Vehicle!!!", "Please Select Vehicle First");
                             Close();
-                            mainWindow.TabIndex = 2;
+                            mainWindow.tabConMain.SelectedIndex = 2;
                             return;
                         }
 
@@ -232,7 +232,7 @@ namespace CAN_Master.Resources
                         content.Headers.ContentType = MediaTypeHeaderValue.Parse("multipart/form-data");
                         formData.Add(content, "ListFiles", "SR" + tabIndex + ".xml");
 
-                        var httpClient = new HttpClient
+                        using var httpClient = new HttpClient
                         {
                             BaseAddress = new Uri(_BaseURL),
                         };
@@ -244,6 +244,7 @@ namespace CAN_Master.Resources
 
                             httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", jwtToken);
                             HttpResponseMessage response = await httpClient.PostAsync(_FileUploadURL, formData);
+                            response.EnsureSuccessStatusCode();
 
                             if (response.IsSuccessStatusCode)
                             {
@@ -352,6 +353,11 @@ namespace CAN_Master.Resources
                     }
                     catch (Exception ex)
                     {
+                        if (profileController != null)
+                        {
+                            await profileController.CloseAsync();
+                            profileController = null;
+                        }
                         await DialogManager.ShowMessageAsync(mainWindow, "Error", "Error occur while saving signal.");
                     }
                 }
@@ -374,7 +380,7 @@ namespace CAN_Master.Resources
             string _AddSignalFileRecordURL =
                 ConfigurationManager.AppSettings.Get("AddSignalFileRecordURL").ToString();
 
-            var httpClient = new HttpClient()
+            using var httpClient = new HttpClient()
             {
                 BaseAddress = new Uri(_BaseURL)
             };

@@ -60,7 +60,7 @@ namespace CAN_Master.Resources
             string BaseURL = ConfigurationManager.AppSettings.Get("BaseURL").ToString();
             string AddCarModelURL = ConfigurationManager.AppSettings.Get("AddCarModelURL").ToString();
             string Token = mainWindow._sessionUser.Token;
-            HttpClient httpClient = new HttpClient
+            using HttpClient httpClient = new HttpClient
             {
                 BaseAddress = new Uri(BaseURL),
             };

@@ -135,12 +135,13 @@ namespace CAN_Master.Resources
             var content = new StringContent(JsonConvert.SerializeObject(filterSignal), Encoding.UTF8, "application/json");
            
             string pwd = mainWindow._sessionUser.Token;
-            HttpClient client = new HttpClient { BaseAddress = new Uri(baseURL), };
+            using HttpClient client = new HttpClient { BaseAddress = new Uri(baseURL), };
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", pwd);
            
             // Make the API call
-            HttpResponseMessage response = await client.PostAsync(getSignalReportURL, content);                        
+            using HttpResponseMessage response = await client.PostAsync(getSignalReportURL, content);                        
+            response.EnsureSuccessStatusCode();
 
            
             if (response.IsSuccessStatusCode)
@@ -689,7 +690,15 @@ namespace CAN_Master.Resources
             if (currentPage > 1)
             {
                 currentPage--;
-                await GetSigalReportListing();
+                try
+                {
+                    await GetSigalReportListing();
+                }
+                catch (Exception)
+                {
+                    Close();
+                    await DialogManager.ShowMessageAsync(mainWindow, "Error", "something went wrong while fetching signal reports");
+                }
             }
         }
 
@@ -698,7 +707,15 @@ namespace CAN_Master.Resources
             if (currentPage < maxPages)
             {
                 currentPage++;
-                await GetSigalReportListing();
+                try
+                {
+                    await GetSigalReportListing();
+                }
+                catch (Exception)
+                {
+                    Close();
+                    await DialogManager.ShowMessageAsync(mainWindow, "Error", "something went wrong while fetching signal reports");
+                }
             }
         }
 

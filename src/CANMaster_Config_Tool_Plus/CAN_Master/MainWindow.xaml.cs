@@ -127,7 +127,7 @@ namespace CAN_Master
                         fetch.progressRing.Visibility = Visibility.Visible;
                         string baseUrl = ConfigurationManager.AppSettings.Get("BaseURL").ToString();
                         string signalTypesUrl = ConfigurationManager.AppSettings.Get("SignalTypesURL").ToString();
-                        HttpClient httpClient = new HttpClient
+                        using HttpClient httpClient = new HttpClient
                         {
                             BaseAddress = new Uri(baseUrl)
                         };
@@ -135,6 +135,7 @@ namespace CAN_Master
                         httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
                         MainWindow.GetModelNames item = (MainWindow.GetModelNames)this.comboCarModel.SelectedItem;
                         HttpResponseMessage response = await httpClient.GetAsync(string.Format("{0}{1}/{2}", signalTypesUrl, MainWindow.enAccessMode.Import, item.id));
+                        response.EnsureSuccessStatusCode();
                         if (response.IsSuccessStatusCode)
                         {
                             MainWindow.SignalType signal = JsonConvert.DeserializeObject<MainWindow.SignalType>(await response.Content.ReadAsStringAsync());
@@ -508,7 +509,7 @@ namespace CAN_Master
                     string token = this._sessionUser.Token;
                     string baseUrl = ConfigurationManager.AppSettings.Get("BaseURL").ToString();
                     string text = ConfigurationManager.AppSettings.Get("CarMakeNamesURL").ToString();
-                    HttpClient httpClient = new HttpClient
+                    using HttpClient httpClient = new HttpClient
                     {
                         BaseAddress = new Uri(baseUrl)
                     };
@@ -591,7 +592,7 @@ namespace CAN_Master
                     string token = this._sessionUser.Token;
                     string baseUrl = ConfigurationManager.AppSettings.Get("BaseURL").ToString();
                     string text = ConfigurationManager.AppSettings.Get("GetCarModelURL").ToString();
-                    HttpClient httpClient = new HttpClient
+                    using HttpClient httpClient = new HttpClient
                     {
                         BaseAddress = new Uri(baseUrl)
                     };

@@ -106,10 +106,10 @@ namespace CAN_Master
                     CanIds = itemIDs,
                 };
 
-                HttpClient httpClient = new HttpClient();
+                using HttpClient httpClient = new HttpClient();
 
                 // Initialize an HttpClient instance
-                HttpClient httpClient1 = new HttpClient
+                using HttpClient httpClient1 = new HttpClient
                 {
                     BaseAddress = new Uri(url)
                 };
@@ -124,9 +124,11 @@ namespace CAN_Master
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
                     var response = await httpClient1.PostAsync(method, content);
+                    response.EnsureSuccessStatusCode();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, "CAN IDs not stored");
                 }
             }
         }
