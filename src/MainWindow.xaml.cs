@@ -1,969 +1,479 @@
-using System;
-using System.Collections.ObjectModel;
-using System.Windows;
-using System.Windows.Threading;
+using CAN_Master.Helpers;
+using CAN_Master.Models;
+using CAN_Master.Profile;
 using MahApps.Metro.Controls;
 using MahApps.Metro.Controls.Dialogs;
-using Microsoft.Win32;
-using System.Data;
-using System.Security.Cryptography;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Windows.Media;
-using System.Windows.Documents;
-using Newtonsoft.Json;
+using System.IO.Ports;
 using System.Linq;
-using System.Net.Http;
-using AutoUpdaterDotNET;
-using System.Configuration;
-using System.Text;
-using System.Windows.Interop;
+using System.Reflection;
+using System.Net.NetworkInformation;
+using System.Net.WebSockets;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+using System.Windows.Threading;
 
 namespace CAN_Master
 {
     public partial class MainWindow : MetroWindow, INotifyPropertyChanged
-    {        
-        private void logDataNow(string logData, LOG_COLORS logColor = LOG_COLORS.NORMAL, LOG_TYPE logType = LOG_TYPE.INFO)
-        {
-            try
-            {
-                Brush outputBrush = Brushes.Gainsboro;
-                
-                if (logColor == LOG_COLORS.SUCCESS)
-                {
-                    if (logType == LOG_TYPE.DATA) { outputBrush = Brushes.Cyan; }
-                    else { outputBrush = Brushes.LimeGreen; }
-                }
-                else if (logColor == LOG_COLORS.WARNING) { outputBrush = Brushes.Yellow; }
-                else if (logColor == LOG_COLORS.ERROR) { outputBrush = Brushes.Red; }
-
-                Paragraph para = new Paragraph();
-                para.Inlines.Add(new Run("----------------------------------------------------"));
-                para.Inlines.Add(new Run("\r> " + string.Format("{0}", DateTime.Now) + "\r\n"));
-
-                Run rLogData = new Run(string.IsNullOrEmpty(logData) ? "> No Data to log" : "> " + logData);
-                rLogData.Foreground = outputBrush;
-                para.Inlines.Add(rLogData);
-
-                para.Inlines.Add(new Run("\r----------------------------------------------------"));
-
-                rLogData.Foreground = outputBrush;
-                mainRTB.Document.Blocks.Add(para);
-                svLog.ScrollToBottom();
-               
-            }
-            catch (Exception ex) { MessageBox.Show(ex.Message, "Log error:"); }
-        }
-        private void tglDataSync_IsCheckedChanged(object sender, EventArgs e)
-        {
-            if (tglDataSync.IsChecked == true)
-                startDataSyncTimer();
-            else
-            {
-                if (dataSyncTimer != null)
-                {
-                    dataSyncTimer.Stop();
-                    dataSyncTimer = null;
-                    SolidColorBrush fill = Brushes.Black;
-                    for (int j = 0; j <= 17; j++)
-                    {
-                        STATUS_BIT_COLOR[j] = fill;
-                    }
-                }
-            }
-        }
-        private void startDataSyncTimer()
-        {
-            dataSyncTimer = new DispatcherTimer();
-            dataSyncTimer.Interval = TimeSpan.FromMilliseconds(100);
-            dataSyncTimer.Tick += new EventHandler(dataSyncTimer_Tick);
-            dataSyncTimer.Start();
-        }
-        private void dataSyncTimer_Tick(object sender, EventArgs e)
-        {
-            try
-            {
-                if (_connected && uploadTimer == null && downloadTimer == null)
-                {
-                    var data = new byte[64];
-                    data[0] = (byte)'$';
-                    data[1] = (byte)'1';
-                    writeUsbHid(data);
-                }
-            }
-            catch (Exception ex) 
-            {
-                MessageBox.Show(ex.Message, "Data Sync Timer Exception");
-                (sender as DispatcherTimer).Stop();
-                tglDataSync.IsChecked = false;
-            }
-        }
-
-        private void readBackSerialNumber()
-        {
-            try
-            {
-                if (_connected)
-                {
-                    var data = new byte[32];
-                    data[0] = (byte)'$';
-                    data[1] = (byte)'3';
-                    data[2] = (byte)'e'; 
-                    writeUsbHid(data);
-                }
-            }
-            catch (Exception ex) { MessageBox.Show(ex.Message, "Serial Read error:"); }
-        }
-
-        private void readBackFirmware()
-        {
-            try
-            {
-                if (_connected)
-                {
-                    var data = new byte[32];
-                    data[0] = (byte)'$';
-                    data[1] = (byte)'5';
-                    writeUsbHid(data);
-                }
-            }
-            catch (Exception ex) { MessageBox.Show(ex.Message, "Firmware Version Read error:"); }
-        }
-
-        private async void startUploading()
-        {
-            var settings = new MetroDialogSettings()
-            {
-                NegativeButtonText = "Cancel",
-                AnimateShow = false,
-                AnimateHide = false,
-                ColorScheme = MetroDialogColorScheme.Inverted
-            };
-
-            string title = "Export Settings";
-            string message = "Exporting configuration data to the CAN Master unit.";
-
-            uploadMessages = @"Exporting configuration data to the CAN Master unit.";
-
-            uploadController = await DialogManager.ShowProgressAsync(this, title, message, false, settings);
-            uploadController.SetIndeterminate();
-            uploadController.SetCancelable(true);
-            uploadController.Canceled += uploadController_Canceled;
-            uploadController.Minimum = 0;
-            uploadController.Maximum = 18;
-
-            dataBlockCount = 0;
-            uploadStage = OpStages.opGenSettings;
-
-            uploadTimer = new DispatcherTimer();
-            uploadTimer.Interval = TimeSpan.FromMilliseconds(100);
-            uploadTimer.Tick += new EventHandler(uploadTimer_Tick);
-            uploadTimer.Start();
-        }
-
-        private async void uploadController_Canceled(object sender, EventArgs e)
-        {
-            if (uploadTimer != null)
-            {
-                uploadTimer.Stop();
-                uploadTimer = null;
-            }
-            
-            logDataNow("Uploading cancelled!", LOG_COLORS.WARNING);
-            
-            await uploadController.CloseAsync();
-            uploadController = null;
-        }
-
-        private async void uploadTimer_Tick(object sender, EventArgs e)
-        {
-            if (uploadStage == OpStages.opGenSettings)
-            {
-                var data = new byte[64];
-                int idx = dataBlockCount;
-                data[0] = (byte)'$';
-                data[1] = (byte)'3';
-                data[2] = (byte)OpModes.WT_GEN;
-                data[3] = 0;
-
-                if (cmbBaudCAN0.SelectedItem != null)
-                {
-                    byte[] baud0 = BitConverter.GetBytes(
-                    UInt16.Parse(new string(cmbBaudCAN0.SelectedItem.ToString().SkipWhile(c => !char.IsDigit(c)).TakeWhile(c => char.IsDigit(c)).ToArray()))
-                    );
-                    if (!BitConverter.IsLittleEndian) { Array.Reverse(baud0); }
-                    Array.Copy(baud0, 0, data, 4, 2);
-                    data[6] = (byte)((tglEnCanvPwr.IsChecked == true) ? 1 : 0);
-                }
-                else
-                {
-                    data[4] = 0x00;
-                    data[5] = 0x00;
-                }
-
-                //Let's build our GEN CAN-V Configuration related settings
-                data[7] = (byte)((cbCMCanvPwrDown.IsChecked == true) ? 1 : 0);
-                data[7] |= (byte)((cbCMCanvWakeupDRB.IsChecked == true) ? 2 : 0);
-                data[7] |= (byte)((cbCMCanvWakeupOnRegMsg.IsChecked == true) ? 4 : 0);
-
-                if(cmbBaudCAN1.SelectedItem != null)
-                {
-                    byte[] baud1 = BitConverter.GetBytes(
-                    UInt16.Parse(new string(cmbBaudCAN1.SelectedItem.ToString().SkipWhile(c => !char.IsDigit(c)).TakeWhile(c => char.IsDigit(c)).ToArray()))
-                    );
-                    if (!BitConverter.IsLittleEndian) { Array.Reverse(baud1); }
-                    Array.Copy(baud1, 0, data, 14, 2);
-                }
-                else
-                {
-                    data[14] = 0x00;
-                    data[15] = 0x00;
-                }
-
-                //Let's build our GEN DR Bit related settings
-                data[16] = (byte)((cbDRBAcceptSleepReq.IsChecked == true) ? 1 : 0);
-                data[16] |= (byte)((cbDRBAcceptWakepReq.IsChecked == true) ? 2 : 0);
-                data[16] |= (byte)((cbDRBSendSleepReq.IsChecked == true) ? 4 : 0);
-
-                data[24] = ((data[7] & 0x01) == 1 || (data[16] & 0x01) == 1) ? (byte)0x01 : (byte)0x00;
-                byte[] timer = BitConverter.GetBytes((UInt16)nudPwrInactTimer.Value.Value);
-
-                if (!BitConverter.IsLittleEndian) { Array.Reverse(timer); }
-                Array.Copy(timer, 0, data, 25, 2);
-
-                writeUsbHid(data);
-                uploadStage++;
-            }
-            else if (uploadStage == OpStages.opDataBlocks)
-            {
-                var data = new byte[64];
-                int idx = dataBlockCount;
-                data[0] = (byte)'$';
-                data[1] = (byte)'3';
-                data[2] = (byte)OpModes.WT_SENS_BLOCK;
-                data[3] = (byte)idx;
-
-                bool[] BLOCKFETCHED = {
-                        BTS0_isFetched, BTS1_isFetched, CM0_isFetched, CM1_isFetched,
-                        CM2_isFetched, CM3_isFetched, CM4_isFetched, CM5_isFetched,
-                        CM6_isFetched, CM7_isFetched, CM8_isFetched, CM9_isFetched,
-                        CM10_isFetched, CM11_isFetched, CM12_isFetched, CM13_isFetched,
-                        CM14_isFetched, CM15_isFetched
-                    };
-
-                if (BLOCKFETCHED[idx])
-                {
-                    data[4] = CANBUS_MSG_SOURCE_COPY[idx];
-
-                    byte[] msgID = BitConverter.GetBytes(CANBUS_MSG_IDS_COPY[idx]);
-                    if (!BitConverter.IsLittleEndian) { Array.Reverse(msgID); }
-                    Array.Copy(msgID, 0, data, 5, 4);
-
-                    var fetchedCBM = MSG_FORMAT_COPY.Where(x => x.Key == idx).FirstOrDefault();
-                    data[34] = (fetchedCBM.Value == "EXT") ? (byte)1 : (byte)0;
-
-                    data[35] = 1;
-
-                    if (BTS0_isFetched && idx == 0)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (BTS0_DATA_BYTES_COPY[j] == 0 && BTS0_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (BTS1_isFetched && idx == 1)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (BTS1_DATA_BYTES_COPY[j] == 0 && BTS1_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM0_isFetched && idx == 2)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT0_DATA_BYTES_COPY[j] == 0 && CMBIT0_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM1_isFetched && idx == 3)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT1_DATA_BYTES_COPY[j] == 0 && CMBIT1_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM2_isFetched && idx == 4)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT2_DATA_BYTES_COPY[j] == 0 && CMBIT2_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM3_isFetched && idx == 5)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT3_DATA_BYTES_COPY[j] == 0 && CMBIT3_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM4_isFetched && idx == 6)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT4_DATA_BYTES_COPY[j] == 0 && CMBIT4_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM5_isFetched && idx == 7)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT5_DATA_BYTES_COPY[j] == 0 && CMBIT5_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM6_isFetched && idx == 8)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT6_DATA_BYTES_COPY[j] == 0 && CMBIT6_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM7_isFetched && idx == 9)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT7_DATA_BYTES_COPY[j] == 0 && CMBIT7_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM8_isFetched && idx == 10)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT8_DATA_BYTES_COPY[j] == 0 && CMBIT8_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM9_isFetched && idx == 11)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT9_DATA_BYTES_COPY[j] == 0 && CMBIT9_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM10_isFetched && idx == 12)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT10_DATA_BYTES_COPY[j] == 0 && CMBIT10_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM11_isFetched && idx == 13)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT11_DATA_BYTES_COPY[j] == 0 && CMBIT11_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM12_isFetched && idx == 14)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT12_DATA_BYTES_COPY[j] == 0 && CMBIT12_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM13_isFetched && idx == 15)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT13_DATA_BYTES_COPY[j] == 0 && CMBIT13_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM14_isFetched && idx == 16)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT14_DATA_BYTES_COPY[j] == 0 && CMBIT14_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-                    if (CM15_isFetched && idx == 17)
-                    {
-                        for (int j = 0; j < 8; j++)
-                        {
-                            if (CMBIT15_DATA_BYTES_COPY[j] == 0 && CMBIT15_DATA_BYTES_COPY[j + 8] == 0)
-                            {
-                                data[9] |= (byte)(1 << j);
-                            }
-                        }
-                    }
-
-                    var byteList = new ObservableCollection<byte>[] {
-                            BTS0_DATA_BYTES_COPY, BTS1_DATA_BYTES_COPY,	CMBIT0_DATA_BYTES_COPY, CMBIT1_DATA_BYTES_COPY, CMBIT2_DATA_BYTES_COPY, CMBIT3_DATA_BYTES_COPY,
-                            CMBIT4_DATA_BYTES_COPY,	CMBIT5_DATA_BYTES_COPY, CMBIT6_DATA_BYTES_COPY,	CMBIT7_DATA_BYTES_COPY, CMBIT8_DATA_BYTES_COPY, CMBIT9_DATA_BYTES_COPY,
-                            CMBIT10_DATA_BYTES_COPY, CMBIT11_DATA_BYTES_COPY, CMBIT12_DATA_BYTES_COPY, CMBIT13_DATA_BYTES_COPY, CMBIT14_DATA_BYTES_COPY, CMBIT15_DATA_BYTES_COPY
-                        };
-
-                    var dByte = byteList[idx];
-                    try
-                    {
-                        for (int i = 0; i < 24; i++)
-                        {
-                            data[i + 10] = dByte[i];
-                        }
-                    }
-                    catch(Exception ex) { MessageBox.Show(ex.Message, "Error in data preparation"); }
-                }
-                else
-                {
-                    data[4] = CANBUS_MSG_SOURCE[idx];
-                    data[35] = 0;
-                    byte[] msgID = BitConverter.GetBytes(CANBUS_MSG_IDS[idx]);
-                    if (!BitConverter.IsLittleEndian) { Array.Reverse(msgID); }
-                    Array.Copy(msgID, 0, data, 5, 4);
-
-                    data[9] = 0x00;
-                    
-                    if (idx <= 1)
-                    {
-                        for (int i = 0; i < 8; i++)
-                        {
-                            data[9] |= (byte)(((this.FindName($"radBts{idx}B{i}I") as RadioButton).IsChecked == true) ? (1 << i) : 0);
-                        }
-                        data[34] = (byte)(((this.FindName($"radBts{idx}MsgTyE") as RadioButton).IsChecked == true) ? 1 : 0);
-                    }
-                    else if (idx <= 17)
-                    {
-                        for (int i = 0; i < 8; i++)
-                        {
-                            data[9] |= (byte)(((this.FindName($"radCMBit{idx - 2}B{i}I") as RadioButton).IsChecked == true) ? (1 << i) : 0);
-                        }
-                        data[34] = (byte)(((this.FindName($"radCMBit{idx - 2}MsgTyE") as RadioButton).IsChecked == true) ? 1 : 0);
-                    }
-
-                    var byteList = new ObservableCollection<byte>[] {
-                            BTS0_DATA_BYTES, BTS1_DATA_BYTES,	CMBIT0_DATA_BYTES, CMBIT1_DATA_BYTES, CMBIT2_DATA_BYTES, CMBIT3_DATA_BYTES,
-                            CMBIT4_DATA_BYTES,	CMBIT5_DATA_BYTES, CMBIT6_DATA_BYTES,	CMBIT7_DATA_BYTES, CMBIT8_DATA_BYTES, CMBIT9_DATA_BYTES,
-                            CMBIT10_DATA_BYTES, CMBIT11_DATA_BYTES, CMBIT12_DATA_BYTES, CMBIT13_DATA_BYTES, CMBIT14_DATA_BYTES, CMBIT15_DATA_BYTES
-                        };
-
-                    var dByte = byteList[idx];
-                    
-                    for (int i = 0; i < 24; i++)
-                    {
-                        data[i + 10] = dByte[i];
-                    }
-                }
-                writeUsbHid(data);
-                dataBlockCount++;
-                if (dataBlockCount >= 18)
-                    uploadStage++;
-                uploadMessages = string.Format("Exporting configuration data to the CAN Master unit.\nBlocks Written: {0}", dataBlockCount);
-                uploadController.SetMessage(uploadMessages);
-                uploadController.SetProgress(dataBlockCount);
-            }
-            else
-            {
-                var data = new byte[64];
-                data[0] = (byte)'$';
-                data[1] = (byte)'8';
-                data[2] = 1;
-
-                writeUsbHid(data);
-                logDataNow(uploadMessages, LOG_COLORS.SUCCESS);
-
-                (sender as DispatcherTimer).Stop();
-                uploadTimer = null;
-
-                dataBlockCount = 0;
-                await uploadController.CloseAsync();
-                uploadController = null;
-                uploadStage = OpStages.opGenSettings;
-            }
-        }
-
-        private async void startImporting()
-        {
-            var settings = new MetroDialogSettings()
-            {
-                NegativeButtonText = "Cancel",
-                AnimateShow = false,
-                AnimateHide = false,
-                ColorScheme = MetroDialogColorScheme.Inverted
-            };
-
-            string title = "Import Settings";
-            string message = "Importing configuration data from the CAN Master unit.";
-
-            importMessages = @"Importing configuration data from the CAN Master unit.";
-
-            importController = await DialogManager.ShowProgressAsync(this, title, message, false, settings);
-            importController.SetIndeterminate();
-            importController.SetCancelable(true);
-            importController.Canceled += importController_Canceled;
-            importController.Minimum = 0;
-            importController.Maximum = 18;
-
-            dataBlockCount = 0;
-            importStage = OpStages.opGenSettings;
-
-            downloadTimer = new DispatcherTimer();
-            downloadTimer.Interval = TimeSpan.FromMilliseconds(100);
-            downloadTimer.Tick += new EventHandler(importTimer_Tick);
-            downloadTimer.Start();
-        }
-
-        private async void importController_Canceled(object sender, EventArgs e)
-        {
-            if (downloadTimer != null)
-            {
-                downloadTimer.Stop();
-                downloadTimer = null;
-            }
-            logDataNow("Configuration import cancelled!", LOG_COLORS.WARNING);
-            await importController.CloseAsync();
-            importController = null;
-        }
-
-        private async void importTimer_Tick(object sender, EventArgs e)
-        {
-            if (importStage == OpStages.opGenSettings)
-            {
-                var data = new byte[64];
-                int idx = dataBlockCount;
-                data[0] = (byte)'$';
-                data[1] = (byte)'3';
-                data[2] = (byte)OpModes.RD_GEN;
-                data[3] = 0;
-
-                writeUsbHid(data);
-                importStage++;
-            }
-            else if (importStage == OpStages.opDataBlocks)
-            {
-                var data = new byte[_repSize];
-                data[0] = (byte)'$';
-                data[1] = (byte)'3';
-                data[2] = (byte)OpModes.RD_SENS_BLOCK;
-                data[3] = (byte)dataBlockCount;
-
-                writeUsbHid(data);
-                dataBlockCount++;
-                if (dataBlockCount >= 18)
-                    importStage++;
-                importMessages = string.Format("Importing configuration data from the CAN Master unit.\nBlocks Read: {0}", dataBlockCount);
-                importController.SetMessage(importMessages);
-                importController.SetProgress(dataBlockCount);
-            }
-            else
-            {
-                (sender as DispatcherTimer).Stop();
-                downloadTimer = null;
-
-                dataBlockCount = 0;
-                importStage = OpStages.opGenSettings;
-                await importController.CloseAsync();
-                importController = null;
-            }
-        }
-
-        #region Config tab buttons
-        private void btnWriteConfig_Click(object sender, RoutedEventArgs e)
-        {
-            startUploading();
-        }
-
-        private void btnReadConfig_Click(object sender, RoutedEventArgs e)
-        {
-            startImporting();
-        }
+    {
+        #region To Progress Bar
+        Array OB_COLLECTION_ARRAY; //To use for frequency msgs
         #endregion
 
-        #region USB HID connection (AHid)
-        /// <summary>
-        /// AHid.dll is initialised with an accepted licence: device messages are handled and both pipes are deregistered on close.
-        /// A licence refusal (or a missing AHid.dll) leaves it false for the whole session.
-        /// </summary>
-        private bool usbHidReady;
+        bool CONNECTED_ALREADY;
 
-        protected override void OnSourceInitialized(EventArgs e)
-        {
-            base.OnSourceInitialized(e);
+        #region Common For All
+        [DllImport("AHid.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int AHid_Init(int wnd, byte[] parm1);
 
-            IntPtr hwnd = new WindowInteropHelper(this).Handle;
-            HwndSource.FromHwnd(hwnd).AddHook(WndProc);
-            initUsbHid(hwnd);
-        }
+        [DllImport("AHid.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int AHid_Register(ref int pipe, uint vid, uint pid, int mi, byte rep_id, byte rep_len, byte rep_type);
 
-        private void initUsbHid(IntPtr hwnd)
-        {
-            _repSize = 64;
-            tbIxtalioStatus.Text = msgStatusDisConnected;
-            try
-            {
-                string licence = ConfigurationManager.AppSettings["AHidLicense"] ?? string.Empty;
-                byte[] licenceBytes = Encoding.ASCII.GetBytes(licence + "\0");
+        [DllImport("AHid.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int AHid_Deregister(int pipe);
 
-                int result = AHid_Init(unchecked((int)hwnd.ToInt64()), licenceBytes);
-                if (result == AHID_OK)
-                {
-                    int registerIn = AHid_Register(ref _pipeIn, IxtalioVID, IxtalioPID, -1, 0, (byte)_repSize, AHID_REP_TYPE_INT_IN);
-                    int registerOut = AHid_Register(ref _pipeOut, IxtalioVID, IxtalioPID, -1, 0, (byte)_repSize, AHID_REP_TYPE_INT_OUT);
-                    _register = (registerIn != AHID_OK) ? registerIn : registerOut;
-                    result = _register;
-                    usbHidReady = (result != AHID_LICENSE_ERROR);
-                }
+        [DllImport("AHid.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int AHid_Write(int pipe, byte[] buffer, uint to_write, ref uint written);
 
-                if (result == AHID_OK)
-                {
-                    usbHidAttached();
-                }
-                else if (result == AHID_LICENSE_ERROR)
-                {
-                    tbIxtalioStatus.Text = "Licence error";
-                    logDataNow("AHid licence error: the CAN Master cannot be used.", LOG_COLORS.ERROR);
-                }
-            }
-            catch (Exception ex)
-            {
-                usbHidReady = false;
-                logDataNow("USB HID library error: " + ex.Message, LOG_COLORS.ERROR);
-            }
-        }
+        [DllImport("AHid.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int AHid_Read(int pipe, byte[] buffer, uint to_read, ref uint read);
 
-        private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
-        {
-            if (!usbHidReady)
-            {
-                return IntPtr.Zero;
-            }
+        [DllImport("AHid.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int AHid_Attached(int pipe, IntPtr wparam, IntPtr lparam);
 
-            if (msg == WM_DEVICECHANGE)
-            {
-                int state = AHid_Attached(_pipeIn, wParam, lParam);
-                if (state == AHID_ATTACHED)
-                {
-                    usbHidAttached();
-                }
-                else if (state == AHID_REMOVED)
-                {
-                    usbHidRemoved();
-                }
-            }
-            else if (msg == AHID_DATARECEIVED)
-            {
-                var report = new byte[_repSize];
-                uint read = 0;
-                if (AHid_Read(_pipeIn, report, _repSize, ref read) == AHID_OK && read > 0)
-                {
-                    usbHidReportReceived(report);
-                }
-                handled = true;
-            }
-            return IntPtr.Zero;
-        }
+        [DllImport("AHid.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int AHid_Request(int pipe);
 
-        private void usbHidAttached()
-        {
-            _connected = true;
-            CONNECTED_ALREADY = true;
-            _ = WaitForStatusSetup(1000);
-            readBackFirmware();
-            readBackSerialNumber();
-        }
+        [DllImport("AHid.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int AHid_Find(int pipe);
 
-        private void usbHidRemoved()
-        {
-            _connected = false;
-            CONNECTED_ALREADY = false;
-            tbIxtalioStatus.Text = msgStatusDisConnected;
-        }
+        [DllImport("AHid.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int AHid_Info();
 
-        /// <summary>
-        /// Sends one report: data padded with zeros (or cut) to _repSize. Does nothing while no device is connected.
-        /// </summary>
-        private void writeUsbHid(byte[] data)
-        {
-            if (!_connected)
-            {
-                return;
-            }
+        [DllImport("kernel32.dll", EntryPoint = "LoadLibraryW", ExactSpelling = true, CharSet = CharSet.Unicode, SetLastError = true)]
+        internal static extern IntPtr LoadLibrary(string path);
 
-            var buffer = new byte[_repSize];
-            Array.Copy(data, buffer, Math.Min(data.Length, buffer.Length));
-            uint written = 0;
-            _write = AHid_Write(_pipeOut, buffer, _repSize, ref written);
-            if (_write != AHID_OK)
-            {
-                logDataNow(string.Format("USB write error {0} (command '{1}')", _write, (char)buffer[1]), LOG_COLORS.ERROR);
-            }
-        }
+        // Setup state tracking flag across whole application - CAN Master 0x2DAB 0xC028
+        const string msgStatusConnected = "Device connected";
+        const string msgStatusDisConnected = "Not connected";
+        public uint IxtalioVID = 0x2DAB;
+        public uint IxtalioPID = 0xC028;
 
-        /// <summary>
-        /// Runs after Window_Closing (which sends the '$0' stop packet): releases both pipes.
-        /// </summary>
-        protected override void OnClosed(EventArgs e)
-        {
-            if (usbHidReady)
-            {
-                usbHidReady = false;
-                _connected = false;
-                _deregister = AHid_Deregister(_pipeIn);
-                _deregister = AHid_Deregister(_pipeOut);
-            }
-            base.OnClosed(e);
-        }
+        #region AHid Definitions
+
+        const int WM_CREATE = 1;
+        const int WM_DEVICECHANGE = 537;
+        const int AHID_DATARECEIVED = 1125;
+        const int AHID_REP_TYPE_INT_IN = 0;
+        const int AHID_REP_TYPE_INT_OUT = 1;
+        const int AHID_REP_TYPE_FEATURE = 2;
+        const int AHID_OK = 0;
+        const int AHID_ATTACHED = 1;
+        const int AHID_REMOVED = 2;
+        const int AHID_NOT_LISTED = 3;
+        const int AHID_IO_ERROR = 4;
+        const int AHID_NOT_INITIALIZED = 5;
+        const int AHID_LICENSE_ERROR = 6;
+        const int AHID_OTHER_ERROR = 7;
+        const int AHID_WRONG_PARAMETER = 8;
+
+
+        int _pipeOut;
+
+        int _pipeIn;
+
+        uint _repSize;
+
+        int _register;
+
+        int _deregister;
+
+        int _write;
+
+        public bool _connected;
+
+        internal uint hwFirmwareVer;
+        int rowIndex;
+
+        ObservableCollection<DataGridItem> dataGridItems;
+
+        ObservableCollection<DataGridItem> removedDataGridItems; //To store Deleted Items, in a list
+        ExportItem exportedItem;
+
+
+        SessionHelper _sessionHelper;
+        public Session _sessionUser;
+
+        internal DispatcherTimer dataSyncTimer;
+        private int dataBlockCount;
+        private int inProgress;
+
+
         #endregion
 
-        #region Device replies
-        /*
-         * Reply layouts (device -> host; 64 bytes; [0] '$', [1] command; numbers little-endian;
-         * slot s: 0 = BTS0, 1 = BTS1, 2..17 = CM0..CM15). The slot of a reply is its own byte [3], never a counter:
-         * the requests go out every 100 ms without waiting for answers.
-         *   '$' '1'                  status: [2+s] = 1 when slot s's message ID is on the bus, else 0 (s = 0..17)
-         *   '$' '2'                  scanner frame: [2] port (1 = CAN-V, 2 = CAN), [3] 0 = 11-bit / 1 = 29-bit,
-         *                            [4..7] message ID, [8] length 0..8, [9..16] data bytes 0..7, [17..20] device time in ms
-         *   '$' '3' 'e'              serial number: [3..14] ASCII, 0-padded
-         *   '$' '3' RD_GEN 0         the WT_GEN body last written: [4..5] CAN-V baud, [6] CAN-V output power (1 = on),
-         *                            [7] CAN-V flags (bit 0 power down, bit 1 wake-up by DRB, bit 2 wake-up on registered msg),
-         *                            [14..15] CAN-D baud, [16] DRB flags (bit 0 accept sleep, bit 1 accept wake-up,
-         *                            bit 2 send sleep), [24] power-down path on, [25..26] inactivity timer
-         *   '$' '3' RD_SENS_BLOCK s  the WT_SENS_BLOCK body of slot s last written (zeros if never written):
-         *                            [4] source (0 none, 1 CAN-V, 2 CAN-D), [5..8] message ID, [9] bit i set = byte i ignored,
-         *                            [10..17] mask, [18..25] trigger, [26..33] logic function, [34] 1 = 29-bit, [35] 1 = fetched
-         *   '$' '5'                  firmware: [2] major, [3] minor, [4] patch
-         * WT_GEN, WT_SENS_BLOCK, '$8' and '$0' get no reply.
-         */
-        private void usbHidReportReceived(byte[] report)
-        {
-            if (report.Length < 64 || report[0] != (byte)'$')
-            {
-                return;
-            }
+        #region Upload Related
+        internal DispatcherTimer uploadTimer;
 
-            try
+        internal DispatcherTimer serialUpTimer;
+
+        internal string uploadMessages;
+
+        protected ProgressDialogController uploadController;
+
+        enum OpStages
+        {
+            Idle,
+            Start,
+            InitLoad,
+            InitLoadProgress,
+            Data,
+            opGenSettings,
+            opDataBlocks,
+            EOF,
+            ErrorOccured
+        };
+
+        OpStages uploadStage;
+
+        /// <summary>
+        /// Operation of a '$3' request (byte [2])
+        /// </summary>
+        enum OpModes : byte
+        {
+            WT_GEN = (byte)'a',
+            WT_SENS_BLOCK = (byte)'b',
+            RD_GEN = (byte)'c',
+            RD_SENS_BLOCK = (byte)'d'
+        };
+
+        #endregion
+
+        #region Download Related
+
+        internal DispatcherTimer downloadTimer;
+
+        internal string importMessages;
+
+        protected ProgressDialogController importController;
+
+        OpStages importStage;
+
+        #endregion
+
+        #region Scanner Controls
+        ConcurrentDictionary<string, bool> dictionary = new ConcurrentDictionary<string, bool>();
+        bool is_scanner_running = false;
+
+        ObservableCollection<FilterValue> filterValues;
+
+        bool is_AutoHide;
+
+
+        int startInt, endInt;
+
+        string sortBy;
+        #endregion
+        Dictionary<string, uint> messageIdDict;
+        Dictionary<string, byte> messageSourceDict;
+        Dictionary<string, bool> messageFormatDict;
+        Dictionary<string, bool> customFlagDict;
+        #endregion
+
+
+        #region Input Window
+
+        #region Signal Details input
+        Dictionary<string, uint> msgIdInputDict;
+        Dictionary<string, byte> msgSourceInputDict;
+        Dictionary<string, bool> msgFormatInputDict;
+        #endregion
+        #endregion
+
+        #region Profile Stuffs
+        /// <summary>
+        /// Profile controller
+        /// </summary>
+        protected ProgressDialogController profileController;
+
+        /// <summary>
+        /// Profile file from remote server
+        /// </summary>
+        Profile.Profile eProfile;
+
+        /// <summary>
+        /// Supported settings file
+        /// </summary>
+        Profile.Profile settingsFile;
+        /// <summary>
+        /// User notes file
+        /// </summary>
+        Profile.Profile userNotesFile;
+
+        /// <summary>
+        ///  To avoid messing up properties while retrives profile.
+        /// </summary>
+        public bool isFetchingProfile = false;
+
+        /// <summary>
+        ///  Check whether the car has been changed or not.
+        /// </summary>
+        public bool isCarChanged = false;
+        public bool isModelChanged = false;
+
+        /// <summary>
+        /// Check if Signal_type has been changed
+        /// </summary>
+        public bool isSignalTypeChanged = false;
+
+        /// <summary>
+        /// Observable signal filter collection
+        /// </summary>
+        public ObservableCollection<SignalFilter> signalFilterCollection;
+
+        /// <summary>
+        /// Observable collection of signal ids
+        /// </summary>
+        public ObservableCollection<string> signalIdList;
+
+        /// <summary>
+        /// To ensure the operation happening for Make.
+        /// </summary>
+        private bool isCheckingMake = false;
+        private bool isCheckingModel = false;
+
+
+        int signalsPerPage;
+        int currentPage;
+        int maxPages;
+        long totalRecords;
+        #endregion
+
+
+        /// <summary>
+        /// To find Ixtalio, after connecting device.
+        /// </summary>
+        /// <param name="searchDelay"></param>
+        /// <returns></returns>
+        public async Task WaitForStatusSetup(int searchDelay)
+        {
+            await Task.Delay(searchDelay);
+            if (_connected == true)
             {
-                switch ((char)report[1])
+                tbIxtalioStatus.Text = msgStatusConnected;
+            }
+            else
+            {
+                if (CONNECTED_ALREADY == true)
                 {
-                    case '1':
-                        applyStatusReply(report);
-                        break;
-                    case '2':
-                        scannerFrameReceived(report);
-                        break;
-                    case '3':
-                        if (report[2] == (byte)'e')
-                        {
-                            int end = Array.IndexOf(report, (byte)0, 3, 12);
-                            string serial = Encoding.ASCII.GetString(report, 3, ((end < 0) ? 15 : end) - 3);
-                            logDataNow("Serial number: " + serial);
-                        }
-                        else if (report[2] == (byte)OpModes.RD_GEN)
-                        {
-                            applyGenSettingsReply(report);
-                        }
-                        else if (report[2] == (byte)OpModes.RD_SENS_BLOCK)
-                        {
-                            applySensBlockReply(report);
-                        }
-                        break;
-                    case '5':
-                        hwFirmwareVer = (uint)(report[2] << 16 | report[3] << 8 | report[4]);
-                        tbFirmware.Text = string.Format("{0}.{1}.{2}", report[2], report[3], report[4]);
-                        break;
+                    CONNECTED_ALREADY = !CONNECTED_ALREADY;
                 }
             }
-            catch (Exception ex)
-            {
-                logDataNow(string.Format("Device reply '{0}' error: {1}", (char)report[1], ex.Message), LOG_COLORS.ERROR);
-            }
+
         }
 
-        private void applyStatusReply(byte[] report)
-        {
-            if (dataSyncTimer == null)
-            {
-                return; // data sync switched off: the borders stay black
-            }
+        public event PropertyChangedEventHandler PropertyChanged;
 
-            for (int s = 0; s < 18; s++)
-            {
-                SolidColorBrush fill = (report[2 + s] == 1) ? Brushes.LimeGreen : Brushes.Black;
-                if (STATUS_BIT_COLOR[s] != fill)
-                {
-                    STATUS_BIT_COLOR[s] = fill;
-                }
-            }
+        private const string radCMBitPrefix = "radCMBit";
+        private bool bitValue = false;
+        private int CMMsgLength12 = 8;
+        private int CMMsgLength13 = 8;
+        private int CMMsgLength14 = 8;
+
+        public MainWindow(Session session)
+        {
+            _sessionHelper = new SessionHelper();
+            _sessionUser = _sessionHelper.Init(session);
+
+            dataGridItems = new ObservableCollection<DataGridItem>();
+            removedDataGridItems = new ObservableCollection<DataGridItem>();
+            exportedItem = new ExportItem();
+            filterValues = new ObservableCollection<FilterValue>();
+            messageIdDict = new Dictionary<string, uint>();
+            messageSourceDict = new Dictionary<string, byte>();
+            messageFormatDict = new Dictionary<string, bool>();
+            customFlagDict = new Dictionary<string, bool>();
+            msgIdInputDict = new Dictionary<string, uint>();
+            msgSourceInputDict = new Dictionary<string, byte>();
+            msgFormatInputDict = new Dictionary<string, bool>();
+            eProfile = new Profile.Xml();
+            signalFilterCollection = new ObservableCollection<SignalFilter>();
+            signalsPerPage = 10;
+            currentPage = 1;
+            maxPages = 1;
+
+            CANBUS_MSG_SOURCE = new ObservableCollection<byte>(new byte[18]);
+            CANBUS_MSG_IDS = new ObservableCollection<uint>(new uint[18]);
+            BTS0_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            BTS1_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT0_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT1_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT2_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT3_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT4_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT5_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT6_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT7_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT8_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT9_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT10_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT11_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT12_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT13_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT14_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            CMBIT15_DATA_BYTES = new ObservableCollection<byte>(new byte[24]);
+            STATUS_BIT_COLOR = new ObservableCollection<SolidColorBrush>(Enumerable.Repeat(Brushes.Black, 18));
+            CANBUS_MSG_SOURCE_COPY = new ObservableCollection<byte>(new byte[18]);
+            CANBUS_MSG_IDS_COPY = new ObservableCollection<uint>(new uint[18]);
+            MSG_FORMAT_COPY = new Dictionary<int, string>();
+            CAN_PORT_COPY = new Dictionary<int, string>();
+            BTS0_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            BTS1_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT0_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT1_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT2_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT3_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT4_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT5_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT6_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT7_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT8_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT9_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT10_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT11_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT12_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT13_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT14_DATA_BYTES_COPY = new ObservableCollection<byte>();
+            CMBIT15_DATA_BYTES_COPY = new ObservableCollection<byte>();
+
+            // after the collections: the view binds to them once, when it is created
+            InitializeComponent();
+            accountUserName.Text = _sessionUser?.UserName;
+            tbGUIversion.Text = Assembly.GetExecutingAssembly().GetName().Version.ToString(3);
+            tbIxtalioStatus.Text = msgStatusDisConnected;
+            gridList.ItemsSource = dataGridItems;
         }
 
-        private void applyGenSettingsReply(byte[] report)
+        #region Nested Types
+        public enum enAccessMode
         {
-            bool wasFetching = isFetchingProfile;
-            isFetchingProfile = true;
-            try
-            {
-                selectBaudItem(cmbBaudCAN0, report[4] | report[5] << 8);
-                selectBaudItem(cmbBaudCAN1, report[14] | report[15] << 8);
-                tglEnCanvPwr.IsChecked = report[6] == 1;
-                cbCMCanvPwrDown.IsChecked = (report[7] & 0x01) != 0;
-                cbCMCanvWakeupDRB.IsChecked = (report[7] & 0x02) != 0;
-                cbCMCanvWakeupOnRegMsg.IsChecked = (report[7] & 0x04) != 0;
-                cbDRBAcceptSleepReq.IsChecked = (report[16] & 0x01) != 0;
-                cbDRBAcceptWakepReq.IsChecked = (report[16] & 0x02) != 0;
-                cbDRBSendSleepReq.IsChecked = (report[16] & 0x04) != 0;
-                int timer = report[25] | report[26] << 8;
-                nudPwrInactTimer.Value = report[24] == 1 ? timer : 0;
-            }
-            finally
-            {
-                isFetchingProfile = wasFetching;
-            }
+            Export,
+            Import
+        }
+
+        enum LOG_COLORS
+        {
+            NORMAL,
+            SUCCESS,
+            WARNING,
+            ERROR
+        }
+
+        enum LOG_TYPE
+        {
+            INFO,
+            DATA
+        }
+
+        delegate Point GetPosition(IInputElement element);
+
+        public class GetMakeNames : CarMake
+        {
+        }
+
+        public class GetModelNames : CarModel
+        {
+            public int makeId { get; set; }
+        }
+
+        public class Car
+        {
+            public List<GetMakeNames> getMakeNames { get; set; }
+        }
+
+        public class Model
+        {
+            public List<GetModelNames> getModelNames { get; set; }
+        }
+
+        public class GetSignalTypeNames
+        {
+            public int id { get; set; }
+            public string name { get; set; }
+        }
+
+        public class SignalType
+        {
+            public List<GetSignalTypeNames> getSignalTypeNames { get; set; }
+        }
+
+        public class SignalFilter : CarSignals
+        {
+        }
+
+        public class FetchSignalReponse : FetchSignalsReponse
+        {
         }
 
         /// <summary>
-        /// Selects the item whose first number (as the upload parses it) equals baud; none when no item matches.
+        /// Request body of the signal report listing
         /// </summary>
-        private static void selectBaudItem(ComboBox combo, int baud)
+        public class FetchSignal
         {
-            int index = -1;
-            for (int i = 0; i < combo.Items.Count; i++)
-            {
-                string digits = new string(Convert.ToString(combo.Items[i]).SkipWhile(c => !char.IsDigit(c)).TakeWhile(c => char.IsDigit(c)).ToArray());
-                if (int.TryParse(digits, out int value) && value == baud)
-                {
-                    index = i;
-                    break;
-                }
-            }
-            combo.SelectedIndex = index;
+            public int page { get; set; }
+            public int size { get; set; }
+            public Dictionary<string, string>[] filterBy { get; set; }
         }
 
-        private void applySensBlockReply(byte[] report)
+        public class FileDetail
         {
-            int s = report[3];
-            if (s > 17)
-            {
-                return;
-            }
-
-            string rbPref = (s <= 1) ? $"radBts{s}" : $"radCMBit{s - 2}";
-            bool wasFetching = isFetchingProfile;
-            isFetchingProfile = true;
-            try
-            {
-                // Radios first: their handlers may change the slot, the device's values below then win.
-                checkRadio(rbPref + ((report[34] == 1) ? "MsgTyE" : "MsgTyS"));
-                for (int i = 0; i < 8; i++)
-                {
-                    checkRadio($"{rbPref}B{i}" + (((report[9] & (1 << i)) != 0) ? "I" : "B"));
-                }
-
-                CANBUS_MSG_SOURCE[s] = report[4];
-                CANBUS_MSG_IDS[s] = (uint)(report[5] | report[6] << 8 | report[7] << 16 | report[8] << 24);
-
-                var dByte = slotDataBytes()[s];
-                for (int i = 0; i < 24; i++)
-                {
-                    dByte[i] = report[i + 10];
-                }
-
-                clearFetchedSignal(s);
-            }
-            finally
-            {
-                isFetchingProfile = wasFetching;
-            }
-        }
-
-        private void checkRadio(string name)
-        {
-            if (FindName(name) is RadioButton rb && rb.IsChecked == false)
-            {
-                rb.IsChecked = true;
-            }
-        }
-
-        private ObservableCollection<byte>[] slotDataBytes()
-        {
-            return new ObservableCollection<byte>[] {
-                    BTS0_DATA_BYTES, BTS1_DATA_BYTES, CMBIT0_DATA_BYTES, CMBIT1_DATA_BYTES, CMBIT2_DATA_BYTES, CMBIT3_DATA_BYTES,
-                    CMBIT4_DATA_BYTES, CMBIT5_DATA_BYTES, CMBIT6_DATA_BYTES, CMBIT7_DATA_BYTES, CMBIT8_DATA_BYTES, CMBIT9_DATA_BYTES,
-                    CMBIT10_DATA_BYTES, CMBIT11_DATA_BYTES, CMBIT12_DATA_BYTES, CMBIT13_DATA_BYTES, CMBIT14_DATA_BYTES, CMBIT15_DATA_BYTES
-                };
+            public string FileName { get; set; }
+            public long FileSize { get; set; }
         }
 
         /// <summary>
-        /// The slot forgets its fetched signal (flag, bytes, format, port): upload takes it from the UI, and a later fetch starts clean.
+        /// Response of the signal file upload
         /// </summary>
-        private void clearFetchedSignal(int slot)
+        public class FileDetails
         {
-            var clearFlag = new Action[] {
-                    () => BTS0_isFetched = false, () => BTS1_isFetched = false, () => CM0_isFetched = false, () => CM1_isFetched = false,
-                    () => CM2_isFetched = false, () => CM3_isFetched = false, () => CM4_isFetched = false, () => CM5_isFetched = false,
-                    () => CM6_isFetched = false, () => CM7_isFetched = false, () => CM8_isFetched = false, () => CM9_isFetched = false,
-                    () => CM10_isFetched = false, () => CM11_isFetched = false, () => CM12_isFetched = false, () => CM13_isFetched = false,
-                    () => CM14_isFetched = false, () => CM15_isFetched = false
-                };
-            clearFlag[slot]();
+            public List<FileDetail> listFileResponse { get; set; }
+        }
 
-            var dataBytesCopy = new ObservableCollection<byte>[] {
-                    BTS0_DATA_BYTES_COPY, BTS1_DATA_BYTES_COPY, CMBIT0_DATA_BYTES_COPY, CMBIT1_DATA_BYTES_COPY, CMBIT2_DATA_BYTES_COPY,
-                    CMBIT3_DATA_BYTES_COPY, CMBIT4_DATA_BYTES_COPY, CMBIT5_DATA_BYTES_COPY, CMBIT6_DATA_BYTES_COPY, CMBIT7_DATA_BYTES_COPY,
-                    CMBIT8_DATA_BYTES_COPY, CMBIT9_DATA_BYTES_COPY, CMBIT10_DATA_BYTES_COPY, CMBIT11_DATA_BYTES_COPY, CMBIT12_DATA_BYTES_COPY,
-                    CMBIT13_DATA_BYTES_COPY, CMBIT14_DATA_BYTES_COPY, CMBIT15_DATA_BYTES_COPY
-                };
-            dataBytesCopy[slot].Clear();
-            MSG_FORMAT_COPY.Remove(slot);
-            CAN_PORT_COPY.Remove(slot);
+        /// <summary>
+        /// A scanned CAN ID in the filter list
+        /// </summary>
+        public class FilterValue : NotifyPropertyChanged
+        {
+            private bool _isCheck;
+
+            public string ID { get; set; }
+            public uint BinaryId { get; set; }
+            public bool isCheck
+            {
+                get => _isCheck;
+                set
+                {
+                    _isCheck = value;
+                    OnPropertyChanged();
+                }
+            }
+        }
+
+        public class IpInfo
+        {
+            public string Ip { get; set; }
+            public string Country { get; set; }
         }
         #endregion
     }
+
 }

@@ -3,7 +3,7 @@
  *
  * It lets the CAN Master Config Tool run without the real library and without hardware, as
  * shared/device-protocol.md ("The stand-in") describes:
- *   - exports the AHid_* functions with the cdecl signatures of the DllImports in src/GUI/Views/MainWindow.xaml.cs;
+ *   - exports the AHid_* functions with the cdecl signatures of the DllImports in src/MainWindow.xaml.cs;
  *   - simulates one CAN Master (VID 0x2DAB, PID 0xC028) that is always attached; it does no USB I/O;
  *   - holds no licence: AHid_Init keeps the window it is given and answers AHID_LICENSE_ERROR whatever the licence
  *     bytes, so the application's licence check stays in force (the app shows "Licence error" and stays disconnected);

@@ -610,7 +610,7 @@ class SignalReport
 }
 
 // ---------------------------------------------------------------------------------------------
-// Request bodies, named as the client sends them (src/CANMaster_Config_Tool/Models/, notes E6-E13)
+// Request bodies, named as the client sends them (src/Models/, notes E6-E13)
 // ---------------------------------------------------------------------------------------------
 record LoginRequest(string Email, string Password, int? ProductId, string OtherDetails);
 
