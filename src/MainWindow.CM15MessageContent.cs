@@ -25,7 +25,7 @@ namespace CAN_Master
     /// </summary>
     public partial class MainWindow : MetroWindow, INotifyPropertyChanged
     {
-        #region Button Click - Step 5 of CM Bit - Read CAN Receiver With Header With DLC Check Documentation/Content
+        #region Button Click - CM Bit - Read CAN Receiver With Header With DLC Check Documentation/Content
 
         /// <summary>
         /// Method to read CAN receiver with header with DLC check documentation/content
@@ -65,7 +65,7 @@ namespace CAN_Master
                     // Set CCP/XCP Message ID/Source
                     var idToSet = TextConstants.DefaultIdExtended;
                     var sourceToSet = TextConstants.DefaultIdSource;
-                    CANBUS_MSG_SOURCE[17] = (byte)sourceToSet;
+                    CANBUS_MSG_SOURCE[17] = sourceToSet;
                     CANBUS_MSG_IDS[17] = idToSet;
 
                     // Clear all byte settings
@@ -76,14 +76,13 @@ namespace CAN_Master
                         CMBIT15_DATA_BYTES[i + 8] = 0;
 
                         // Set controls accordingly
-                        var radioControl = new RadioButton();
                         var controlName = string.Format("{0}{1}{2}{3}{4}",
                                                         exportRequest.RadioBtnPrefix,
                                                         exportRequest.TabIndex,
                                                         exportRequest.SeparatorKey,
                                                         i,
                                                         TextConstants.RadioBtnDefaultBitValue);
-                        radioControl = (RadioButton)FindName(controlName);
+                        var radioControl = (RadioButton)FindName(controlName);
                         if (radioControl != null)
                             radioControl.IsChecked = true;
                     }
@@ -97,6 +96,6 @@ namespace CAN_Master
             }
         }
 
-        #endregion Button Click - Step 5 of CM Bit - Read CAN Receiver With Header With DLC Check Documentation/Content
+        #endregion Button Click - CM Bit - Read CAN Receiver With Header With DLC Check Documentation/Content
     }
 }

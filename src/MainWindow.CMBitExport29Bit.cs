@@ -22,7 +22,7 @@ namespace CAN_Master
     /// </summary>
     public partial class MainWindow : MetroWindow, INotifyPropertyChanged
     {
-        private async void button60_Click(object sender, RoutedEventArgs e)
+        private async void btnCMBit9Export_Click(object sender, RoutedEventArgs e)
         {
 
             int index = RB_CMBit9EX_29S.SelectedIndex;
@@ -56,13 +56,10 @@ namespace CAN_Master
                 // Clear all radio buttons
                 for (int bitIdx = 0; bitIdx < 8; bitIdx++)
                 {
-                    CMBIT9_DATA_BYTES[bitIdx] = (byte)0;
-                    CMBIT9_DATA_BYTES[bitIdx + 8] = (byte)0;
+                    CMBIT9_DATA_BYTES[bitIdx] = 0;
+                    CMBIT9_DATA_BYTES[bitIdx + 8] = 0;
 
-                    string iId = "CM9D0311A"; string jId = "J";
-                    string kId = "s";
-
-                    string bitBtnName = $"{iId}{bitIdx}{jId}{index}{kId}";
+                    string bitBtnName = $"CM9D0311A{bitIdx}J{index}s";
                     var btn = FindName(bitBtnName) as RadioButton;
                     btn.IsChecked = true;
                 }
@@ -70,7 +67,7 @@ namespace CAN_Master
         }
 
 
-        private async void button61_Click(object sender, RoutedEventArgs e)
+        private async void btnCMBit10Export_Click(object sender, RoutedEventArgs e)
         {
 
             int index = RB_CMBit10EX_29S.SelectedIndex;
@@ -104,20 +101,17 @@ namespace CAN_Master
                 // ✅ Clear all radio buttons
                 for (int bitIdx = 0; bitIdx < 8; bitIdx++)
                 {
-                    CMBIT10_DATA_BYTES[bitIdx] = (byte)0;
-                    CMBIT10_DATA_BYTES[bitIdx + 8] = (byte)0;
+                    CMBIT10_DATA_BYTES[bitIdx] = 0;
+                    CMBIT10_DATA_BYTES[bitIdx + 8] = 0;
 
-                    string iId = "CM10D0311A"; string jId = "J";
-                    string kId = "s";
-
-                    string bitBtnName = $"{iId}{bitIdx}{jId}{index}{kId}";
+                    string bitBtnName = $"CM10D0311A{bitIdx}J{index}s";
                     var btn = FindName(bitBtnName) as RadioButton;
                     btn.IsChecked = true;
                 }
             }
         }
 
-        private async void button64_Click(object sender, RoutedEventArgs e)
+        private async void btnCMBit11Export_Click(object sender, RoutedEventArgs e)
         {
 
             int index = RB_CMBit11EX_29S.SelectedIndex;
@@ -154,13 +148,10 @@ namespace CAN_Master
                 CANBUS_MSG_IDS[13] = 0x00000000;
                 for (int bitIdx = 0; bitIdx < 8; bitIdx++)
                 {
-                    CMBIT11_DATA_BYTES[bitIdx] = (byte)0;
-                    CMBIT11_DATA_BYTES[bitIdx + 8] = (byte)0;
+                    CMBIT11_DATA_BYTES[bitIdx] = 0;
+                    CMBIT11_DATA_BYTES[bitIdx + 8] = 0;
 
-                    string iId = "CM11D0311A"; string jId = "J";
-                    string kId = "s";
-
-                    string bitBtnName = $"{iId}{bitIdx}{jId}{index}{kId}";
+                    string bitBtnName = $"CM11D0311A{bitIdx}J{index}s";
                     var btn = FindName(bitBtnName) as RadioButton;
                     btn.IsChecked = true;
                 }

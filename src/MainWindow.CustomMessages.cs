@@ -24,12 +24,8 @@ namespace CAN_Master
             string id = new string(checkBox.Name.Where(Char.IsDigit).ToArray());
             string textBoxName = separator + id;
 
-            string rbFormatSeparator = "radBts";
-            string rbFormatSeparator2 = "MsgTy";
-            string rbFormatSeparator3 = "S";
-            string rbFormatSeparator4 = "E";
-            string rbStandardName = rbFormatSeparator + id + rbFormatSeparator2 + rbFormatSeparator3;
-            string rbExtendedName = rbFormatSeparator + id + rbFormatSeparator2 + rbFormatSeparator4;
+            string rbStandardName = "radBts" + id + "MsgTyS";
+            string rbExtendedName = "radBts" + id + "MsgTyE";
 
             RadioButton rbStandard = (RadioButton)this.FindName(rbStandardName);
             RadioButton rbExtended = (RadioButton)this.FindName(rbExtendedName);
@@ -61,10 +57,10 @@ namespace CAN_Master
                 messageFormatDict.Add(rbStandardName, (bool)rbStandard.IsChecked);
 
                 //Reset to Default
-                if (inputId.Value > 0) CANBUS_MSG_IDS[Convert.ToInt32(id)] = Convert.ToUInt32(inputId.Value);
+                if (inputId.Value > 0) CANBUS_MSG_IDS[Convert.ToInt32(id)] = inputId.Value;
                 else CANBUS_MSG_IDS[Convert.ToInt32(id)] = 0;
 
-                if (inputSource.Value > 0) CANBUS_MSG_SOURCE[Convert.ToInt32(id)] = (byte)inputSource.Value;
+                if (inputSource.Value > 0) CANBUS_MSG_SOURCE[Convert.ToInt32(id)] = inputSource.Value;
                 else CANBUS_MSG_SOURCE[Convert.ToInt32(id)] = 0;
 
                 if (inputFormatStandard.Key != null)
@@ -96,12 +92,8 @@ namespace CAN_Master
             string textBoxName = separator + Id;
             TextBox textBox = (TextBox)FindName(textBoxName);
 
-            string rbFormatSeparator = "radBts";
-            string rbFormatSeparator2 = "MsgTy";
-            string rbFormatSeparator3 = "S";
-            string rbFormatSeparator4 = "E";
-            string rbStandardName = rbFormatSeparator + Id + rbFormatSeparator2 + rbFormatSeparator3;
-            string rbExtendedName = rbFormatSeparator + Id + rbFormatSeparator2 + rbFormatSeparator4;
+            string rbStandardName = "radBts" + Id + "MsgTyS";
+            string rbExtendedName = "radBts" + Id + "MsgTyE";
 
             RadioButton rbStandard = (RadioButton)this.FindName(rbStandardName);
             RadioButton rbExtended = (RadioButton)this.FindName(rbExtendedName);
@@ -194,12 +186,8 @@ namespace CAN_Master
             string Id = new string(checkBox.Name.Where(Char.IsDigit).ToArray());
             string textBoxName = separator + Id;
 
-            string rbFormatSeparator = "radCMBit";
-            string rbFormatSeparator2 = "MsgTy";
-            string rbFormatSeparator3 = "S";
-            string rbFormatSeparator4 = "E";
-            string rbStandardName = rbFormatSeparator + Id + rbFormatSeparator2 + rbFormatSeparator3;
-            string rbExtendedName = rbFormatSeparator + Id + rbFormatSeparator2 + rbFormatSeparator4;
+            string rbStandardName = "radCMBit" + Id + "MsgTyS";
+            string rbExtendedName = "radCMBit" + Id + "MsgTyE";
 
             RadioButton rbStandard = (RadioButton)this.FindName(rbStandardName);
             RadioButton rbExtended = (RadioButton)this.FindName(rbExtendedName);
@@ -233,10 +221,10 @@ namespace CAN_Master
                 messageFormatDict.Add(rbStandardName, (bool)rbStandard.IsChecked);
 
                 //Reset to Default
-                if (inputId.Value > 0) CANBUS_MSG_IDS[tabIndexCan] = Convert.ToUInt32(inputId.Value);
+                if (inputId.Value > 0) CANBUS_MSG_IDS[tabIndexCan] = inputId.Value;
                 else CANBUS_MSG_IDS[tabIndexCan] = 0;
 
-                if (inputSource.Value > 0) CANBUS_MSG_SOURCE[tabIndexCan] = (byte)inputSource.Value;
+                if (inputSource.Value > 0) CANBUS_MSG_SOURCE[tabIndexCan] = inputSource.Value;
                 else CANBUS_MSG_SOURCE[tabIndexCan] = 0;
 
                 if (inputFormatStandard.Key != null)

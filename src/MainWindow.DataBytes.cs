@@ -29,10 +29,8 @@ namespace CAN_Master
             TextBox txt1 = (TextBox)this.FindName(textName);
 
             // read radio button checked
-            var RB_1 = "radCMBit"; var RB_2 = "MsgTy"; var RB_3 = "S"; var RB_4 = "E";
-
-            var rbStandardName = RB_1 + index + RB_2 + RB_3;
-            var rbExtendedName = RB_1 + index + RB_2 + RB_4;
+            var rbStandardName = "radCMBit" + index + "MsgTyS";
+            var rbExtendedName = "radCMBit" + index + "MsgTyE";
 
             RadioButton rbStandard = (RadioButton)this.FindName(rbStandardName);
             RadioButton rbExtended = (RadioButton)this.FindName(rbExtendedName);
@@ -160,7 +158,7 @@ namespace CAN_Master
             byte[] packet = new byte[64];
             packet[0] = (byte)'$';
             packet[1] = (byte)'0';
-            packet[2] = (byte)0x00;
+            packet[2] = 0x00;
             packet[3] = (byte)cmbScanBaudCAN0.SelectedIndex;
             packet[4] = (byte)cmbScanBaudCAN1.SelectedIndex;
             writeUsbHid(packet);

@@ -25,7 +25,6 @@ using ContextMenu = System.Windows.Controls.ContextMenu;
 using MenuItem = System.Windows.Controls.MenuItem;
 using MessageBox = System.Windows.MessageBox;
 using Path = System.IO.Path;
-using heartbytes = System.Byte;
 using ProgressBar = System.Windows.Controls.ProgressBar;
 
 #endregion
@@ -59,7 +58,7 @@ namespace CAN_Master
             return temList;
         }
 
-        public static string GetUserCountryByIp()
+        public static string GetUserIpAddress()
         {
             var ipInfo = new IpInfo();
 
@@ -67,7 +66,6 @@ namespace CAN_Master
             {
                 var info = new WebClient().DownloadString("https://api.myip.com/");
                 ipInfo = JsonConvert.DeserializeObject<IpInfo>(info);
-                ipInfo.Ip = ipInfo.Ip;
             }
             catch (Exception)
             {

@@ -106,10 +106,8 @@ namespace CAN_Master
                     CanIds = itemIDs,
                 };
 
-                using HttpClient httpClient = new HttpClient();
-
                 // Initialize an HttpClient instance
-                using HttpClient httpClient1 = new HttpClient
+                using HttpClient httpClient = new HttpClient
                 {
                     BaseAddress = new Uri(url)
                 };
@@ -118,12 +116,12 @@ namespace CAN_Master
                 {
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
-                    httpClient1.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", autherizationToken);
+                    httpClient.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", autherizationToken);
                     var content = new StringContent(JsonConvert.SerializeObject(vehicleCanIdsDTO), Encoding.UTF8, "application/json");
 
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
-                    var response = await httpClient1.PostAsync(method, content);
+                    var response = await httpClient.PostAsync(method, content);
                     response.EnsureSuccessStatusCode();
                 }
                 catch (Exception ex)

@@ -31,10 +31,10 @@ namespace CAN_Master
             saveDialog.Filter = "CAN Master Profiles|*.cmf|All files|*.*";
             saveDialog.FileName = "profile.cmf"; // Default file name
             // Show save file dialog box
-            bool? scanResult = saveDialog.ShowDialog();
+            bool? dialogResult = saveDialog.ShowDialog();
 
             // Process save file dialog box results
-            if (scanResult == true)
+            if (dialogResult == true)
             {
                 var mySettings = new MetroDialogSettings()
                 {

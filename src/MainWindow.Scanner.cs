@@ -222,14 +222,14 @@ namespace CAN_Master
                 if (rowIndex < 0)
                     return;
                 gridList.SelectedIndex = rowIndex;
-                var selectedEmployee = gridList.Items[rowIndex] as DataGridItem;
-                if (selectedEmployee == null)
+                var selectedRow = gridList.Items[rowIndex] as DataGridItem;
+                if (selectedRow == null)
                     return;
                 var dragDropEffects = DragDropEffects.Move;
-                if (DragDrop.DoDragDrop(gridList, selectedEmployee, dragDropEffects)
+                if (DragDrop.DoDragDrop(gridList, selectedRow, dragDropEffects)
                     != DragDropEffects.None)
                 {
-                    gridList.SelectedItem = selectedEmployee;
+                    gridList.SelectedItem = selectedRow;
                 }
             }
             catch (Exception ex)

@@ -102,9 +102,9 @@ namespace CAN_Master
 
                             Dictionary<string, byte> btsValues = new Dictionary<string, byte>();
                             string radBTSRadioButton = string.Empty;
-                            RadioButton btsCheckBox = new RadioButton();
+                            RadioButton btsCheckBox;
                             string radCMBitRadioButton = string.Empty;
-                            RadioButton cMBitsCheckBox = new RadioButton();
+                            RadioButton cMBitsCheckBox;
                             string canBus = string.Empty;
                             byte maskData;
                             int sourceCanBus = 1;
@@ -665,10 +665,8 @@ namespace CAN_Master
                             signalReport.signalDescription.IsEnabled = true;
                         }
                     }
-                    catch (Exception exception)
+                    catch (Exception)
                     {
-                        _ = exception;
-
                         signalReport.Close();
                         await DialogManager.ShowMessageAsync(this, "Error", "something went wrong while fetching deatils");
                     }

@@ -111,7 +111,7 @@ namespace CAN_Master
                 fetch.Owner = this;
                 fetch.Show();
                 Button button = (Button)sender;
-                string num = new string(button.Name.Where(new Func<char, bool>(char.IsDigit)).ToArray());
+                string num = new string(button.Name.Where(char.IsDigit).ToArray());
                 fetch.tabIndex.Content = num;
                 CarData carData = await SessionHelper.CheckLocalCarData();
                 if (!MainWindow.IsInternetAvailable())
@@ -139,7 +139,7 @@ namespace CAN_Master
                         if (response.IsSuccessStatusCode)
                         {
                             MainWindow.SignalType signal = JsonConvert.DeserializeObject<MainWindow.SignalType>(await response.Content.ReadAsStringAsync());
-                            IEnumerable<MainWindow.GetSignalTypeNames> itemsSource = new ObservableCollection<MainWindow.GetSignalTypeNames>(signal.getSignalTypeNames).Reverse<MainWindow.GetSignalTypeNames>();
+                            IEnumerable<MainWindow.GetSignalTypeNames> itemsSource = new ObservableCollection<MainWindow.GetSignalTypeNames>(signal.getSignalTypeNames).Reverse();
                             fetch.cmbSignalType.ItemsSource = itemsSource;
                             fetch.progressRing.Visibility = Visibility.Hidden;
                         }
@@ -187,8 +187,8 @@ namespace CAN_Master
         {
             await Task.Factory.StartNew(async delegate ()
             {
-                List<DataGridItem> listItems = this.dataGridItems.ToList<DataGridItem>();
-                List<MainWindow.FilterValue> filterItems = this.filterValues.ToList<MainWindow.FilterValue>();
+                List<DataGridItem> listItems = this.dataGridItems.ToList();
+                List<MainWindow.FilterValue> filterItems = this.filterValues.ToList();
                 await this.Dispatcher.BeginInvoke(new Action(delegate ()
                 {
                     Task.Run(delegate ()
@@ -216,8 +216,8 @@ namespace CAN_Master
         {
             await Task.Factory.StartNew(async delegate ()
             {
-                List<DataGridItem> listItems = this.dataGridItems.ToList<DataGridItem>();
-                List<MainWindow.FilterValue> filterItems = this.filterValues.ToList<MainWindow.FilterValue>();
+                List<DataGridItem> listItems = this.dataGridItems.ToList();
+                List<MainWindow.FilterValue> filterItems = this.filterValues.ToList();
                 await this.Dispatcher.BeginInvoke(new Action(delegate ()
                 {
                     Task.Run(delegate ()
@@ -392,16 +392,14 @@ namespace CAN_Master
 
         public void autoHideBtn_Click(object sender, RoutedEventArgs e)
         {
-            bool? isChecked = this.autoHide.IsChecked;
-            bool flag = false;
-            if (isChecked.GetValueOrDefault() == flag & isChecked != null)
+            if (this.autoHide.IsChecked == false)
             {
-                this.nudSecToHide.Value = ((this.nudSecToHide.Value == null) ? new double?(5.0) : this.nudSecToHide.Value);
-                this.autoHide.IsChecked = new bool?(true);
+                this.nudSecToHide.Value = ((this.nudSecToHide.Value == null) ? 5.0 : this.nudSecToHide.Value);
+                this.autoHide.IsChecked = true;
                 this.autoHideBtn.SetResourceReference(FrameworkElement.StyleProperty, "AccentedGreenSquareButtonStyle");
                 return;
             }
-            this.autoHide.IsChecked = new bool?(false);
+            this.autoHide.IsChecked = false;
             this.autoHideBtn.SetResourceReference(FrameworkElement.StyleProperty, "AccentedSquareButtonStyle");
         }
 
@@ -478,8 +476,7 @@ namespace CAN_Master
             this.comboWheelDrive.IsEditable = true;
             this.comboWheelDrive.IsReadOnly = true;
             this.comboWheelDrive.Text = "-- Select --";
-            List<int> list = (from item in Enumerable.Range(1974, DateTime.Now.Year - 1974 + 1)
-                              select item).Reverse<int>().ToList<int>();
+            List<int> list = Enumerable.Range(1974, DateTime.Now.Year - 1974 + 1).Reverse().ToList();
             ObservableCollection<int> yearListSource = new ObservableCollection<int>(list);
             this.comboYear.ItemsSource = yearListSource;
             this.comboYear.IsEditable = true;
@@ -508,21 +505,21 @@ namespace CAN_Master
                 {
                     string token = this._sessionUser.Token;
                     string baseUrl = ConfigurationManager.AppSettings.Get("BaseURL").ToString();
-                    string text = ConfigurationManager.AppSettings.Get("CarMakeNamesURL").ToString();
+                    string carMakeNamesUrl = ConfigurationManager.AppSettings.Get("CarMakeNamesURL").ToString();
                     using HttpClient httpClient = new HttpClient
                     {
                         BaseAddress = new Uri(baseUrl)
                     };
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                     httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
-                    HttpResponseMessage response = await httpClient.GetAsync(string.Format("{0}{1}", text, MainWindow.enAccessMode.Export));
+                    HttpResponseMessage response = await httpClient.GetAsync(string.Format("{0}{1}", carMakeNamesUrl, MainWindow.enAccessMode.Export));
                     if (response.IsSuccessStatusCode)
                     {
                         MainWindow.Car result = JsonConvert.DeserializeObject<MainWindow.Car>(await response.Content.ReadAsStringAsync());
                         carMakeCollection = new ObservableCollection<MainWindow.GetMakeNames>(result.getMakeNames);
                         this.comboCar.ItemsSource = carMakeCollection;
-                        MainWindow.Car action = this._sessionHelper.Init(result);
-                        await this._sessionHelper.CreateLocalCarBrands(action);
+                        MainWindow.Car carBrands = this._sessionHelper.Init(result);
+                        await this._sessionHelper.CreateLocalCarBrands(carBrands);
                     }
                 }
                 catch (Exception)
@@ -531,12 +528,11 @@ namespace CAN_Master
                 }
             }
             CarData carData = await SessionHelper.CheckLocalCarData();
-            CarData carData2 = carData;
-            if (carData2 != null)
+            if (carData != null)
             {
                 int makeIndex = carMakeCollection.IndexOf(carMakeCollection.FirstOrDefault(delegate (MainWindow.GetMakeNames item)
                 {
-                    return item.make == carData2.CarMake.make;
+                    return item.make == carData.CarMake.make;
                 }));
                 if (makeIndex == -1 && !this.isCheckingMake)
                 {
@@ -546,36 +542,36 @@ namespace CAN_Master
                     this.isCheckingModel = true;
                 }
                 this.comboCar.SelectedIndex = makeIndex;
-                if (carData2.Year != null)
+                if (carData.Year != null)
                 {
-                    int year = yearListSource.IndexOf(Convert.ToInt32(carData2.Year));
+                    int year = yearListSource.IndexOf(Convert.ToInt32(carData.Year));
                     this.comboYear.SelectedIndex = year;
                 }
-                if (carData2.EngineType != null)
+                if (carData.EngineType != null)
                 {
                     int engineTypeIndex = EngineTypes.IndexOf(EngineTypes.FirstOrDefault(delegate (EngineType item)
                     {
-                        return item.Name == carData2.EngineType.Name;
+                        return item.Name == carData.EngineType.Name;
                     }));
                     this.comboEngineType.SelectedIndex = engineTypeIndex;
                 }
-                if (carData2.GearBox != null)
+                if (carData.GearBox != null)
                 {
                     int gearBoxIndex = GearBoxes.IndexOf(GearBoxes.FirstOrDefault(delegate (GearBox item)
                     {
-                        return item.Name == carData2.GearBox.Name;
+                        return item.Name == carData.GearBox.Name;
                     }));
                     this.comboGearBox.SelectedIndex = gearBoxIndex;
                 }
-                if (carData2.WheelDrive != null)
+                if (carData.WheelDrive != null)
                 {
                     int wheelDriveIndex = WheelDrives.IndexOf(WheelDrives.FirstOrDefault(delegate (WheelDrive item)
                     {
-                        return item.Name == carData2.WheelDrive.Name;
+                        return item.Name == carData.WheelDrive.Name;
                     }));
                     this.comboWheelDrive.SelectedIndex = wheelDriveIndex;
                 }
-                this.textRegistration.Text = carData2.Registration;
+                this.textRegistration.Text = carData.Registration;
             }
         }
 
@@ -591,20 +587,20 @@ namespace CAN_Master
                 {
                     string token = this._sessionUser.Token;
                     string baseUrl = ConfigurationManager.AppSettings.Get("BaseURL").ToString();
-                    string text = ConfigurationManager.AppSettings.Get("GetCarModelURL").ToString();
+                    string carModelUrl = ConfigurationManager.AppSettings.Get("GetCarModelURL").ToString();
                     using HttpClient httpClient = new HttpClient
                     {
                         BaseAddress = new Uri(baseUrl)
                     };
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                     httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
-                    HttpResponseMessage response = await httpClient.GetAsync(string.Format("{0}{1}/", text, MainWindow.enAccessMode.Export));
+                    HttpResponseMessage response = await httpClient.GetAsync(string.Format("{0}{1}/", carModelUrl, MainWindow.enAccessMode.Export));
                     if (response.IsSuccessStatusCode)
                     {
                         MainWindow.Model result = JsonConvert.DeserializeObject<MainWindow.Model>(await response.Content.ReadAsStringAsync());
                         IEnumerable<MainWindow.GetModelNames> itemsSource = new ObservableCollection<MainWindow.GetModelNames>(result.getModelNames);
-                        MainWindow.Model action = this._sessionHelper.Init(result);
-                        await this._sessionHelper.CreateLocalCarModels(action);
+                        MainWindow.Model carModels = this._sessionHelper.Init(result);
+                        await this._sessionHelper.CreateLocalCarModels(carModels);
                     }
                 }
                 catch (Exception)
@@ -630,11 +626,11 @@ namespace CAN_Master
                         ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue(jsonReq));
                         Uri requestUri = new Uri(baseUrl + logoutUrl);
-                        KeyValuePair<string, string> action = new KeyValuePair<string, string>(SystemInformationHelper.GetLocalIPAddress(), SystemInformationHelper.GetGUIVersion());
+                        KeyValuePair<string, string> otherDetails = new KeyValuePair<string, string>(SystemInformationHelper.GetLocalIPAddress(), SystemInformationHelper.GetGUIVersion());
                         StringContent content = new StringContent(JsonConvert.SerializeObject(new UserLogoutRequest
                         {
-                            ProductId = new int?(Constants.PRODUCT_ID),
-                            OtherDetails = JsonConvert.SerializeObject(action)
+                            ProductId = Constants.PRODUCT_ID,
+                            OtherDetails = JsonConvert.SerializeObject(otherDetails)
                         }), Encoding.UTF8, jsonReq);
                         httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", jwtToken);
                         HttpResponseMessage response = await httpClient.PostAsync(requestUri, content);

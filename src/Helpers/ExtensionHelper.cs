@@ -109,11 +109,7 @@ namespace CAN_Master.Helpers
         //Used in BitDataCollection extension
         public static BitArray ByteToBitArray(byte byteValue)
         {
-            byte c = byteValue;              // the integer
-            BitArray bits = new BitArray(new byte[] { c });
-
-            bool[] boolArray = new bool[8];
-            bits.CopyTo(boolArray, 0);
+            BitArray bits = new BitArray(new byte[] { byteValue });
 
             return bits;
         }

@@ -156,15 +156,15 @@ namespace CAN_Master.Helpers
         }
         public async Task CreateLocalCarModels(MainWindow.Model carModels)
         {
-            var encrypted_car_brands = await EncryptionHelper.EncryptData(JsonConvert.SerializeObject(carModels));
-            await _vehicleModelsfileHandler.WriteToFileAsync(encrypted_car_brands);
+            var encrypted_car_models = await EncryptionHelper.EncryptData(JsonConvert.SerializeObject(carModels));
+            await _vehicleModelsfileHandler.WriteToFileAsync(encrypted_car_models);
         }
         public async Task<MainWindow.Model> GetLocalCarModels()
         {
             try
             {
-                var encrypted_car_brands = _vehicleModelsfileHandler.ReadFromFile();
-                var data = await EncryptionHelper.DecryptData(encrypted_car_brands);
+                var encrypted_car_models = _vehicleModelsfileHandler.ReadFromFile();
+                var data = await EncryptionHelper.DecryptData(encrypted_car_models);
                 if (string.IsNullOrEmpty(data))
                 {
                     return null;
@@ -248,32 +248,32 @@ namespace CAN_Master.Helpers
         }
         public static async Task<Session> CheckLocalSession()
         {
-            SessionHelper test = new SessionHelper();
-            var result = await test.GetLocalSession();
+            SessionHelper sessionHelper = new SessionHelper();
+            var result = await sessionHelper.GetLocalSession();
             return result;
         }
         public static async Task<CarData> CheckLocalCarData()
         {
-            SessionHelper test = new SessionHelper();
-            var result = await test.GetLocalCarData();
+            SessionHelper sessionHelper = new SessionHelper();
+            var result = await sessionHelper.GetLocalCarData();
             return result;
         }
         public static async Task<MainWindow.Car> CheckLocalCarBrands()
         {
-            SessionHelper test = new SessionHelper();
-            var result = await test.GetLocalCarBrands();
+            SessionHelper sessionHelper = new SessionHelper();
+            var result = await sessionHelper.GetLocalCarBrands();
             return result;
         }
         public static async Task<MainWindow.Model> CheckLocalCarModels()
         {
-            SessionHelper test = new SessionHelper();
-            var result = await test.GetLocalCarModels();
+            SessionHelper sessionHelper = new SessionHelper();
+            var result = await sessionHelper.GetLocalCarModels();
             return result;
         }
         public static string CheckLoginInfo()
         {
-            SessionHelper test = new SessionHelper();
-            var result = test.GetLoginInfo();
+            SessionHelper sessionHelper = new SessionHelper();
+            var result = sessionHelper.GetLoginInfo();
             return result;
         }
     }

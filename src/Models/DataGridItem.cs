@@ -523,7 +523,7 @@ namespace CAN_Master.Models
             {
                 if (_ByteCollection.Count > 0)
                 {
-                    int SecondsToFadeOutCollection = 5;
+                    int SecondsToFadeOutCollection = AppSettingsKeys.TotalFadeOutSeconds;
                     if (int.TryParse(System.Configuration.ConfigurationManager.AppSettings["TotalFadeOutSeconds"], out int fadeOutSeconds)) SecondsToFadeOutCollection = fadeOutSeconds;
                     if (PreviousCollection.Count <= 0)
                     {

@@ -43,14 +43,11 @@ namespace CAN_Master.Resources
             }
             validationMessage.Visibility = Visibility.Hidden;
 
-            int CarMakeId = this.CarMakeId;
-            bool isActive = true;
-
             AddCarModelDTO addCarModelDTO = new AddCarModelDTO()
             {
-                CarMakeId = CarMakeId,
+                CarMakeId = this.CarMakeId,
                 CarModelId = 0,
-                isActive = isActive,
+                isActive = true,
                 Model = CarModel
             };
             await AddModel(addCarModelDTO);

@@ -134,10 +134,10 @@ namespace CAN_Master.Resources
 
             var content = new StringContent(JsonConvert.SerializeObject(filterSignal), Encoding.UTF8, "application/json");
            
-            string pwd = mainWindow._sessionUser.Token;
+            string token = mainWindow._sessionUser.Token;
             using HttpClient client = new HttpClient { BaseAddress = new Uri(baseURL), };
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", pwd);
+            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
            
             // Make the API call
             using HttpResponseMessage response = await client.PostAsync(getSignalReportURL, content);                        
@@ -666,11 +666,11 @@ namespace CAN_Master.Resources
 
             if (canPort.Equals("CAN-V"))
             {
-                mainWindow.CANBUS_MSG_SOURCE_COPY[tabIndex] = (byte)1;
+                mainWindow.CANBUS_MSG_SOURCE_COPY[tabIndex] = 1;
             }
             else
             {
-                mainWindow.CANBUS_MSG_SOURCE_COPY[tabIndex] = (byte)2;
+                mainWindow.CANBUS_MSG_SOURCE_COPY[tabIndex] = 2;
             }
 
 

@@ -62,9 +62,9 @@ namespace CAN_Master.Resources
             var serialNumber = GenerateSerialNumber();
             this.serialNumber.Content = serialNumber;
 
-            string country =
-                  MainWindow.GetUserCountryByIp();
-            this.ipValue.Content = country;
+            string ipAddress =
+                  MainWindow.GetUserIpAddress();
+            this.ipValue.Content = ipAddress;
             this.baudRate.Content = mainWindow.cmbBaudCAN0.Text;
 
         }
@@ -216,7 +216,7 @@ namespace CAN_Master.Resources
                         int _SignalTypeId = signalContent.id;
 
                         string tabNameOnlyStr = new string(tabName.Text.Where(char.IsLetter).ToArray());
-                        XmlDocument xmlConfigResult = await GenerateXMLDocument(tabIndex, tabNameOnlyStr, (int)carData.CarMake.id, (int)carData.CarModel.id, _SignalTypeId);
+                        XmlDocument xmlConfigResult = await GenerateXMLDocument(tabIndex, tabNameOnlyStr, carData.CarMake.id, carData.CarModel.id, _SignalTypeId);
 
                         byte[] bytes = Encoding.Default.GetBytes(xmlConfigResult.OuterXml);
 
